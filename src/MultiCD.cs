@@ -124,7 +124,7 @@ namespace MyNamespace
 		{
 			// Handled separately because x and z are the same object, so subtracting part by part
 			// in place would read values already changed.
-			if (x == z) { ClearC(z); return; }
+			if (ReferenceEquals(x, z)) { ClearC(z); return; }
 			
 			MultiFD.RSubF(x, z); MultiFD.RSubF(x.I, z.I);
 		}
@@ -138,10 +138,10 @@ namespace MyNamespace
 		{
 			// The equal-operand and aliasing cases are handled first; the general path briefly
 			// negates y, which would corrupt x or z if they shared storage.
-			if (x == y) { ClearC(z); return; }
+			if (ReferenceEquals(x, y)) { ClearC(z); return; }
 			
-			if (x == z) { RSubC(y, z); return; }
-			if (y == z) { RSubC(x, z); ChSC(z); return; }
+			if (ReferenceEquals(x, z)) { RSubC(y, z); return; }
+			if (ReferenceEquals(y, z)) { RSubC(x, z); ChSC(z); return; }
 			
 			// y is negated, added, then negated back, so y is unchanged on return.
 			ChSC(y); AddC(x, y, z); ChSC(y);
@@ -635,12 +635,12 @@ namespace MyNamespace
 		{
 			if (MultiFD.ZTestF(x.I))
 			{
-				MultiFD.LopF(x, z);
+				MultiFD.LopF(x, z); MultiFD.ClearF(z.I);
 				return;
 			}
 			if (MultiFD.ZTestF(x))
 			{
-				MultiFD.LopF(x.I, z.I);
+				MultiFD.LopF(x.I, z.I); MultiFD.ClearF(z);
 				return;
 			}
 			// Each part is lopped only when its C is at least as large as the other part's, so the

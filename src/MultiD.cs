@@ -3,6 +3,24 @@ using System.Windows.Forms;
 
 namespace MyNamespace
 {
+	/// <summary>
+	/// The limbs of a number: V holds N digits of base MultiID.baseM, least significant first, and
+	/// S is the sign. The capacity is V.Length. A new number is zero.
+	/// </summary>
+	public class MultiSI
+	{
+		public int[] V;
+		public int N;
+		public bool S;
+		public MultiSI()
+		{
+			V=new int[1]; N=1;
+		}
+		public MultiSI(int nMaxI)
+		{
+			V=new int[System.Math.Max(nMaxI,1)]; N=1;
+		}
+	}
 	public class MultiF:MultiSI
 	{
 		public long C;

@@ -562,6 +562,10 @@ namespace MyNamespace
 
         }
 
+        public static void Lerch (MultiC z, MultiC s, MultiC a, int zI) {
+            MultiID.MuWriteErr("XCCalLst.Lerch is not written yet");
+        }
+
  
         /// <summary>
         /// Complex gamma. Real inputs go to the real routine. Complex inputs use Stirling's series
