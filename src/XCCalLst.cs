@@ -1522,7 +1522,7 @@ namespace MyNamespace
                 XCCalLst.RTanN(tI2);
                 XCCalLst.DivN(Common.nList[piI], Common.nList[tI2], tI);
                 Calc.degMode = degM;
-                MultiCD.AddC(recip, (MultiC)Common.nList[tI], recip);
+                MultiCD.SubC(recip, (MultiC)Common.nList[tI], recip);
                 Common.LDelete(tI2);
             }
             Calc.SetToN(recip, zI);
@@ -2885,7 +2885,7 @@ namespace MyNamespace
                 xyInt = true;
                 if (xInt.S == true) {             // check for negative x
                     MultiCD.ChSC(xInt);
-                    xInt &= yInt - 1;
+                    xInt &= xInt + yInt - 1;
                     odd = (yInt.C == 0) && ((yInt.V[0] & 1) == 1);
                 }
                 // For integer x, y > x gives 0, and y is replaced by x - y when that is smaller,
@@ -4595,6 +4595,7 @@ namespace MyNamespace
             }
             else {
                 MultiCD.RSqRtC(dM);       // sqrt(b^2 - 4 * a * c)
+                if ((MultiF)b * (MultiF)dM + b.I * dM.I < MultiFD.fZero) MultiCD.ChSC(dM);
                 // Stable form q = -(b + sqrt(D))/2 with roots q/a and c/q. This avoids the
                 // cancellation that -b ± sqrt(D) suffers when b^2 is much larger than 4ac.
                 dM += b;                        // b + sqrt(b^2 - 4 * a * c)
