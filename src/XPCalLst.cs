@@ -159,12 +159,17 @@ namespace MyNamespace
         /// </summary>
         public static void RoundN (MultiF x, int zI) {
             MultiF z = new MultiF(x.N + 2);
+            RoundF(x, z);
+            Calc.SetToNFF(z, zI);
+        }
+
+        static void RoundF (MultiF x, MultiF z) {
+            bool s = x.S;
             MultiFD.SetToF(x, z);
             z.S = false;
             MultiFD.RAddF(MultiFD.fHalf, z);
             MultiFD.IntF(z, z);
-            if (x.S) MultiFD.ChSF(z);
-            Calc.SetToNFF(z, zI);
+            if (s) MultiFD.ChSF(z);
         }
     }
 }
