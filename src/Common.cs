@@ -71,9 +71,61 @@ namespace MyNamespace
 			if (b != null && b.TextLength > 0 && !b.Text.EndsWith("\n")) MultiID.WriteLn();
 		}
 
+		/// <summary>
+		/// Fills the Bernoulli table (XPCalLst.bernT[j] = B(2j)) with B(2), B(4), ..., B(n), n at
+		/// most Calc.limBern, at the working size; a table formed at a smaller fMC is begun again.
+		/// Column j of the tangent-number passes comes from column j-1 in place: c[1] = (j-1)!,
+		/// c[k] = (j-k) c[k] + (j-k+2) c[k-1] for k = 2 .. j, and T(j) = c[j]. All terms are
+		/// positive, so no digits cancel. B(2j) = (-1)^(j-1) 2j T(j) / (4^j (4^j - 1)).
+		/// </summary>
 		public static void GenBernI(int n)
 		{
-			MultiID.MuWriteErr("Common.GenBernI is not written yet");
+			n = Math.Min(n, Calc.limBern) / 2;
+			if (XPCalLst.bernM < Calc.fMC)
+			{
+				XPCalLst.bernN = 0;
+				XPCalLst.bernM = Calc.fMC;
+			}
+			if (n <= XPCalLst.bernN) return;
+			if (XPCalLst.bernT.Length <= n)
+			{
+				Array.Resize(ref XPCalLst.bernT, n + 1);
+				Array.Resize(ref XPCalLst.bernCol, n + 1);
+			}
+			MultiF[] c = XPCalLst.bernCol;
+			int m = XPCalLst.bernM + 1;
+			MultiF t = new MultiF(m), p4 = new MultiF(m);
+			p4 &= 1;
+			for (int j = 1; j <= XPCalLst.bernN; j++) MultiFD.RMul1F(4, p4);
+			for (int j = XPCalLst.bernN + 1; j <= n; j++)
+			{
+				MultiID.MuInterrupt();
+				if (MultiID.muAbort || MultiID.muErr) break;
+				if (j == 1)
+				{
+					c[1] = new MultiF(m);
+					c[1] &= 1;
+				}
+				else
+				{
+					MultiFD.RMul1F(j - 1, c[1]);
+					c[j] = new MultiF(m);
+				}
+				for (int k = 2; k <= j; k++)
+				{
+					MultiFD.Mul1F(c[k - 1], j - k + 2, t);
+					MultiFD.RMul1F(j - k, c[k]);
+					MultiFD.RAddF(t, c[k]);
+				}
+				MultiFD.RMul1F(4, p4);
+				MultiFD.Add1F(p4, -1, t);
+				MultiFD.MulF(t, p4, t);
+				XPCalLst.bernT[j] = new MultiF(m);
+				MultiFD.Mul1F(c[j], 2 * j, XPCalLst.bernT[j]);
+				MultiFD.RDivF(t, XPCalLst.bernT[j]);
+				if ((j & 1) == 0) MultiFD.ChSF(XPCalLst.bernT[j]);
+				XPCalLst.bernN = j;
+			}
 		}
 	}
 }

@@ -218,7 +218,7 @@ namespace MyNamespace
 		/// </summary>
 		public static void GetDeF(out decimal de, MultiF z)
 		{
-			long e10;
+			decimal e10;
 			string d = DigitsF(z, 29, out e10);
 			if (z.N + z.C > 4) de = decimal.MaxValue;
 			else if (e10 < -28) de = 0;
@@ -282,10 +282,16 @@ namespace MyNamespace
 			int m = z.V.Length;
 			MultiF a = x, b = y;
 			if (CompMagF(x, y) < 0) { a = y; b = x; }
-			if (ZTestF(b) || a.C + a.N - b.C - b.N > Math.Max(m, a.N) + 2)
+			if (ZTestF(b))
 			{
 				PutF(a.V, 0, a.N, a.C, a.S, m, z);
 				return;
+			}
+			// Far below every limb the rounding sees, only b's sign counts: one limb stands in.
+			if (a.C + a.N - b.C - b.N > Math.Max(m, a.N) + 2)
+			{
+				MultiF t = new MultiF(1);
+				t.V[0] = 1; t.S = b.S; t.C = a.C + a.N - Math.Max(m, a.N) - 4; b = t;
 			}
 			long lo = Math.Min(a.C, b.C);
 			int n = (int)(a.C + a.N - lo) + 1;
@@ -497,12 +503,12 @@ namespace MyNamespace
 		/// The decimal digits of |z| rounded to nd digits (all when nd &lt;= 0), with the power of
 		/// ten of the first one: |z| = 0.d1d2... * 10^e10.
 		/// </summary>
-		static string DigitsF(MultiF z, int nd, out long e10)
+		static string DigitsF(MultiF z, int nd, out decimal e10)
 		{
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
 			sb.Append(z.V[z.N - 1]);
 			for (int i = z.N - 2; i >= 0; i--) sb.Append(z.V[i].ToString("D8"));
-			e10 = (z.C + z.N - 1) * MultiID.muDMax + sb.Length - (z.N - 1) * MultiID.muDMax;
+			e10 = ((decimal)z.C + z.N - 1) * MultiID.muDMax + sb.Length - (z.N - 1) * MultiID.muDMax;
 			string d = sb.ToString().TrimEnd('0');
 			if (nd > 0 && d.Length > nd)
 			{
@@ -533,7 +539,7 @@ namespace MyNamespace
 		/// <summary>
 		/// Fixed-point text of the digits d of 0.d * 10^e10.
 		/// </summary>
-		static string FixedF(string d, long e10)
+		static string FixedF(string d, decimal e10)
 		{
 			if (e10 <= 0) return GroupF("0", new string('0', (int)-e10) + d);
 			if (d.Length <= e10) return GroupF(d + new string('0', (int)(e10 - d.Length)), "");
@@ -549,7 +555,7 @@ namespace MyNamespace
 		{
 			int nd = outF != null ? Calc.fMC * MultiID.muDMax
 				: Math.Min((Calc.fMC - fTn) * MultiID.muDMax, MultiID.maxDis);
-			long e10;
+			decimal e10;
 			string d = DigitsF(z, Math.Max(nd, 1), out e10), st;
 			if (!scieN && e10 > -5 && e10 <= Math.Max(nd, 1))
 				st = FixedF(d, e10);
@@ -563,7 +569,7 @@ namespace MyNamespace
 		/// </summary>
 		public static void WriteFixedL(RichTextBox outB, StreamWriter outF, MultiF z, ref int tot, int width)
 		{
-			long e10;
+			decimal e10;
 			string d = DigitsF(z, 0, out e10);
 			MultiID.WriteT(outB, outF, (z.S ? "-" : "") + FixedF(d, e10), ref tot, width);
 		}

@@ -20,7 +20,7 @@ namespace MultiCalc.Tests
         public Calculator()
         {
             Calc.fMC = 6; MultiID.mMax = 6; MultiFD.fTn = 1; MultiFD.expanded = false;
-            Calc.degMode = false; MultiID.baseO = 10; MultiID.muDpG = 0;
+            Calc.degMode = false; MultiID.baseO = 10; MultiID.muDpG = 0; MultiFD.fRound = 1; MultiFD.scieN = false;
             MultiID.muErr = false; MultiID.muAbort = false;
             MultiID.outS.Clear();
         }
