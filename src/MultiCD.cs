@@ -361,7 +361,7 @@ namespace MyNamespace
 			didZ = k;
 			if (-z.C == 2)
 			{
-				int tempI = MultiID.baseM + z.V[1];
+				int tempI = MultiID.baseM + (z.N > 1 ? z.V[1] : 0);
 				string st = tempI.ToString();
 				int t = MultiID.muDMax + 1;
 				j = 1;

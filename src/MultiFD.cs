@@ -220,9 +220,8 @@ namespace MyNamespace
 		{
 			decimal e10;
 			string d = DigitsF(z, 29, out e10);
-			if (z.N + z.C > 4) de = decimal.MaxValue;
-			else if (e10 < -28) de = 0;
-			else de = decimal.Parse("0." + d + "E" + e10, NumberStyles.Float, CultureInfo.InvariantCulture);
+			if (e10 < -28) de = 0;
+			else if (!decimal.TryParse("0." + d + "E" + e10, NumberStyles.Float, CultureInfo.InvariantCulture, out de)) de = decimal.MaxValue;
 			if (z.S) de = -de;
 		}
 

@@ -563,7 +563,144 @@ namespace MyNamespace
         }
 
         public static void Lerch (MultiC z, MultiC s, MultiC a, int zI) {
-            MultiID.MuWriteErr("XCCalLst.Lerch is not written yet");
+            // Phi(z, s, a) = sum over n >= 0 of z^n / (n + a)^s = A_0 - A_1 + A_2 - ..., for |z| < 1,
+            // or |z| = 1 with Re(s) > 1, where the sums of the Aj terms converge.
+            double zr, zi, sr;
+            MultiCD.GetDbC(out zr, z);
+            MultiFD.GetDbF(out zi, z.I);
+            MultiFD.GetDbF(out sr, s);
+            double zm = zr * zr + zi * zi;
+            if (zm > 1 + 1E-12 || (zm > 1 - 1E-12 && sr <= 1)) {
+                MultiID.MuWriteErr("Cannot compute Lerch(z, s, a) for |z| > 1, or |z| = 1 and Re(s) <= 1");
+                Calc.ClearN(zI);
+                return;
+            }
+            if (MultiFD.ZTestF(a.I) && a.C >= 0 && (a.S || MultiFD.ZTestF(a))) {
+                MultiID.MuWriteErr("Lerch(z, s, a) error: a = 0, -1, -2, ... is a pole");
+                Calc.ClearN(zI);
+                return;
+            }
+            bool expan = MultiFD.expanded;
+            int fMC = Calc.fMC;
+            int mMx = MultiID.mMax;
+            XPCalLst.Expand();
+            // Terms for dig e-folds. Summed as they stand, the A_j fall as |z|^j. With the
+            // acceleration of Cohen, Villegas and Zagier, the k-th part of A_j, of size e^la at
+            // j = 0, goes as (z^(2^k))^j and needs (dig + la) / ln(5.83 / rho(1 - 2 z^(2^k)))
+            // terms, where rho(w) = |w + sqrt(w^2 - 1)| is 1 on [-1, 1] and 5.83 at 3: no gain
+            // where z^(2^k) = -1.
+            double dig = Calc.fMC * MultiID.muDMax * Math.Log(10);
+            Func<System.Numerics.Complex, bool, double> terms = (c, cvz) => {
+                double m = Math.Min(c.Magnitude, 1);
+                if (!cvz) return m < 1 ? dig / -Math.Log(m) : double.PositiveInfinity;
+                double n = 0;
+                System.Numerics.Complex t = c, w, r;
+                for (int k = 0; k < 4000; k++) {
+                    double la = k == 0 ? 0 : k * Math.Log(2) * (1 - sr) + (m < 1 ? (Math.Pow(2, k) - 1) * Math.Log(m) : 0);
+                    if (la < -dig) return n;
+                    w = 1 - 2 * t;
+                    r = System.Numerics.Complex.Sqrt(w * w - 1);
+                    double g = Math.Log(5.8284 / Math.Max((w + r).Magnitude, (w - r).Magnitude));
+                    if (g <= 0) return double.PositiveInfinity;
+                    n = Math.Max(n, (dig + la) / g);
+                    t *= t;
+                }
+                return double.PositiveInfinity;
+            };
+            // Taking the even and odd n apart costs the terms of z^2 twice, or those of its own
+            // splits, and is done when that is clearly fewer:
+            // Phi(z, s, a) = 2^-s (Phi(z^2, s, a/2) + z Phi(z^2, s, (a+1)/2)).
+            Func<System.Numerics.Complex, int, double> cost = null;
+            cost = (c, dp) => Math.Min(Math.Min(terms(c, true), terms(c, false)), dp > 0 ? 2 * cost(c * c, dp - 1) : double.PositiveInfinity);
+            System.Numerics.Complex zc = new System.Numerics.Complex(zr, zi);
+            double nAcc = terms(zc, true);
+            double nSum = terms(zc, false);
+            bool acc = nAcc <= nSum;
+            int tI;
+            Common.InitNAdd(1, "Lerch-tI", out tI);
+            if (2 * cost(zc * zc, 3) < 0.75 * Math.Min(nAcc, nSum)) {
+                int t2I;
+                Common.InitNAdd(1, "Lerch-t2I", out t2I);
+                MultiC z2 = new MultiC(Calc.fMC);
+                MultiC aH = new MultiC(Calc.fMC);
+                z2 &= z * z;
+                aH &= a / 2;
+                XCCalLst.Lerch(z2, s, aH, tI);
+                aH &= aH + MultiCD.cHalf;
+                XCCalLst.Lerch(z2, s, aH, t2I);
+                XCCalLst.RMulN(z, t2I);
+                XCCalLst.RAddN(Common.nList[t2I], tI);
+                XCCalLst.PowN(MultiCD.cTwo, -s, t2I);
+                XCCalLst.MulN(Common.nList[tI], Common.nList[t2I], zI);
+                Common.LDelete(t2I);
+            }
+            else if (Math.Min(nAcc, nSum) > 10000) {
+                MultiID.MuWriteErr("Cannot compute Lerch(z, s, a) here: the sum converges too slowly");
+            }
+            else {
+                // Phi = (c_0 A_0 + c_1 A_1 + ...) / d. Accelerated, d = ((3 + sqrt 8)^n +
+                // (3 + sqrt 8)^-n) / 2, c_j = b_j - c_(j-1), b_(j+1) = b_j (j + n)(j - n) /
+                // ((j + 1/2)(j + 1)), b_0 = -1, c_(-1) = -d; otherwise d = 1, b_j = 0, so that
+                // c_j = (-1)^j.
+                int n = (int)Math.Min(nAcc, nSum) + 3;
+                MultiF d, b, c;
+                d = new MultiF(Calc.fMC);
+                b = new MultiF(Calc.fMC);
+                c = new MultiF(Calc.fMC);
+                MultiC aj, sum, lastX;
+                aj = new MultiC(Calc.fMC);
+                sum = new MultiC(Calc.fMC);
+                lastX = new MultiC(Calc.fMC);
+                d &= 1;
+                if (acc) {
+                    d &= 8;
+                    MultiFD.RSqRtF(d);
+                    MultiFD.RAdd1F(3, d);
+                    b &= n;
+                    XPCalLst.PowN(d, b, tI);
+                    MultiFD.DivF(MultiFD.fOne, Common.nList[tI], d);
+                    MultiFD.RAddF(Common.nList[tI], d);
+                    MultiFD.Div1F(d, 2, d);
+                }
+                b &= acc ? -1 : 0;
+                c &= -d;
+                for (int j = 0; j < n; j++) {
+                    MultiFD.SubF(b, c, c);
+                    if (XCCalLst.Aj(z, s, a, j, aj, "Lerch") == 4) {
+                        if (!MultiID.muAbort) {
+                            MultiID.MuWriteErr("Lerch(z, s, a): the sum of A_" + j + " does not settle");
+                        }
+                        break;
+                    }
+                    MultiCD.MulCF(aj, c, aj);
+                    MultiCD.SetToC(sum, lastX);
+                    MultiCD.RAddC(aj, sum);
+                    // The weights fall with j, so the sum is done once a term no longer changes it.
+                    if (sum == lastX) {
+                        break;
+                    }
+                    MultiFD.RMul1F(2 * (j + n) * (j - n), b);
+                    MultiFD.Div1F(b, (2 * j + 1) * (j + 1), b);
+                    MultiID.MuInterrupt();
+                    if (MultiID.muAbort || MultiID.muErr) {
+                        break;
+                    }
+                }
+                MultiCD.DivCF(sum, d, lastX);
+                Calc.SetToN(lastX, zI);
+                MultiCD.DoneC(lastX);
+                MultiCD.DoneC(sum);
+                MultiCD.DoneC(aj);
+            }
+            Common.LDelete(tI);
+            // An abort or error anywhere gives a cleared result rather than a partial sum.
+            if (MultiID.muAbort || MultiID.muErr) {
+                Calc.ClearN(zI);
+            }
+            MultiFD.expanded = expan;
+            Calc.fMC = fMC;
+            MultiID.mMax = mMx;
+            Calc.NormN(zI);
         }
 
  
@@ -3394,6 +3531,7 @@ namespace MyNamespace
                 else {
                     Calc.ClearNF(zI);
                 }
+                Common.nList[tI].S = !x.S;
                 MultiFD.SetToFS(Common.nList[tI], Common.nList[zI].I);
 
             }
@@ -3699,32 +3837,13 @@ namespace MyNamespace
         }
 
         /// <summary>
-        /// Ei(x) = -E1(-x) for complex x.
+        /// Ei(x) = -E1(-x) plus a log correction, (ln x - ln(1/x))/2 - ln(-x), which selects the
+        /// branch, for complex x.
         /// </summary>
         public static void EiN (MultiC x, int zI) {
 
             if (MultiFD.ZTestF(x.I)) {
                 XPCalLst.EiN(x, zI);
-                MultiFD.ClearF(Common.nList[zI].I);
-                Calc.NormN(zI);
-                return;
-            }
-
-            MultiC z = new MultiC(x.N, x.I.N);
-            z &= x;
-            MultiCD.ChSC(z);
-            XCCalLst.E1N(z, zI);
-            MultiCD.ChSC((MultiC)Common.nList[zI]);
-        }
-
-        /// <summary>
-        /// E1(x) is computed from Gamma(0, x) plus a log correction, ln x - (ln(1/(-x)) -
-        /// ln(-x))/2, which selects the branch.
-        /// </summary>
-        public static void E1N (MultiC x, int zI) {
-
-            if (MultiFD.ZTestF(x.I)) {
-                XPCalLst.E1N(x, zI);
                 MultiFD.ClearF(Common.nList[zI].I);
                 Calc.NormN(zI);
                 return;
@@ -3740,22 +3859,23 @@ namespace MyNamespace
             MultiCD.ChSC(z);
 
             MultiC zR = new MultiC(Calc.fMC);
-            zR = MultiCD.cOne / z;
+            zR = MultiCD.cOne / x;
 
             int tI;
-            Common.InitNAdd(1, "E1N-tI", out tI);
-            XCCalLst.LnN(z, tI);
+            Common.InitNAdd(1, "EiN-tI", out tI);
+            XCCalLst.LnN(x, tI);
 
             int rI;
-            Common.InitNAdd(1, "E1N-t1I", out rI);
+            Common.InitNAdd(1, "EiN-t1I", out rI);
 
             XCCalLst.LnN(zR, rI);
             XCCalLst.RSubN((MultiC)Common.nList[rI], tI);
             XCCalLst.RDivN(MultiCD.cTwo, tI);
-            XCCalLst.LnN(x, rI);  // w
-            XCCalLst.RSubN((MultiC)Common.nList[tI], rI);               // w - .5 * (ln1/r - ln r)
-            XCCalLst.GamUN(MultiCD.cZero, x, tI);            // w - .5 * (ln1/r - ln r) + Gamma(0, x) 
+            XCCalLst.LnN(z, rI);  // w
+            XCCalLst.RSubN((MultiC)Common.nList[tI], rI);               // w - .5 * (ln x - ln 1/x)
+            XCCalLst.E1N(z, tI);            // w - .5 * (ln x - ln 1/x) + E1(-x)
             XCCalLst.RAddN((MultiC)Common.nList[tI], rI);
+            MultiCD.ChSCN(rI);
 
             Calc.SetToN((MultiC)Common.nList[rI], zI);
             Common.LDelete(rI);
@@ -3767,6 +3887,21 @@ namespace MyNamespace
             Calc.fMC = fMC;
             MultiID.mMax = mMx;
             Calc.NormN(zI);
+        }
+
+        /// <summary>
+        /// E1(x) = Gamma(0, x) for complex x.
+        /// </summary>
+        public static void E1N (MultiC x, int zI) {
+
+            if (MultiFD.ZTestF(x.I)) {
+                XPCalLst.E1N(x, zI);
+                MultiFD.ClearF(Common.nList[zI].I);
+                Calc.NormN(zI);
+                return;
+            }
+
+            XCCalLst.GamUN(MultiCD.cZero, x, zI);
         }    
 
 
