@@ -71,6 +71,8 @@ namespace MultiCalc.Tests
             Assert.Equal("2.5 * i", ToBox(() => MultiCD.WriteC(L(Set("r", "0", "2.5")), ref tot)));
             Assert.Equal("0.1234567890123456789012345678901234567891",
                 ToBox(() => MultiCD.WriteC(L(Set("r", "0.12345678901234567890123456789012345678905")), ref tot)));
+            // The entry keeps its old limbs above N: none of them may show.
+            Assert.Equal("0.00000000012", ToBox(() => MultiCD.WriteFixed(MultiID.outS, null, L(Set("r", "1.2E-10")), ref tot, 0)));
             Assert.Equal("1E-30 -1.5E+70", ToBox(() =>
             {
                 MultiCD.WriteC(L(Set("r", "1E-30")), ref tot);
