@@ -562,6 +562,43 @@ namespace MyNamespace
 
         }
 
+        /// <summary>
+        /// Terms of the sum of the A_j for the working digits, from doubles. Summed as they stand,
+        /// the A_j fall as |z|^j. With the acceleration of Cohen, Villegas and Zagier (cvz), the
+        /// k-th part of A_j, of size e^la at j = 0, goes as (z^(2^k))^j and needs
+        /// (dig + la) / ln(5.83 / rho(1 - 2 z^(2^k))) terms, where rho(w) = |w + sqrt(w^2 - 1)| is
+        /// 1 on [-1, 1] and 5.83 at 3: no gain where z^(2^k) = -1.
+        /// </summary>
+        private static double LerchTerms (System.Numerics.Complex c, bool cvz, double sr) {
+            double dig = Calc.fMC * MultiID.muDMax * Math.Log(10);
+            double m = Math.Min(c.Magnitude, 1);
+            if (!cvz) return m < 1 ? dig / -Math.Log(m) : double.PositiveInfinity;
+            double n = 0;
+            System.Numerics.Complex t = c, w, r;
+            for (int k = 0; k < 4000; k++) {
+                double la = k == 0 ? 0 : k * Math.Log(2) * (1 - sr) + (m < 1 ? (Math.Pow(2, k) - 1) * Math.Log(m) : 0);
+                if (la < -dig) return n;
+                w = 1 - 2 * t;
+                r = System.Numerics.Complex.Sqrt(w * w - 1);
+                double g = Math.Log(5.8284 / Math.Max((w + r).Magnitude, (w - r).Magnitude));
+                if (g <= 0) return double.PositiveInfinity;
+                n = Math.Max(n, (dig + la) / g);
+                t *= t;
+            }
+            return double.PositiveInfinity;
+        }
+
+        /// <summary>
+        /// The fewest terms for z = c: summed, accelerated, or with the even and odd n taken apart
+        /// (up to dp times), which costs the terms of c^2 twice:
+        /// Phi(z, s, a) = 2^-s (Phi(z^2, s, a/2) + z Phi(z^2, s, (a+1)/2)).
+        /// </summary>
+        private static double LerchCost (System.Numerics.Complex c, int dp, double sr) {
+            double n = Math.Min(LerchTerms(c, true, sr), LerchTerms(c, false, sr));
+            if (dp > 0) n = Math.Min(n, 2 * LerchCost(c * c, dp - 1, sr));
+            return n;
+        }
+
         public static void Lerch (MultiC z, MultiC s, MultiC a, int zI) {
             // Phi(z, s, a) = sum over n >= 0 of z^n / (n + a)^s = A_0 - A_1 + A_2 - ..., for |z| < 1,
             // or |z| = 1 with Re(s) > 1, where the sums of the Aj terms converge.
@@ -584,41 +621,14 @@ namespace MyNamespace
             int fMC = Calc.fMC;
             int mMx = MultiID.mMax;
             XPCalLst.Expand();
-            // Terms for dig e-folds. Summed as they stand, the A_j fall as |z|^j. With the
-            // acceleration of Cohen, Villegas and Zagier, the k-th part of A_j, of size e^la at
-            // j = 0, goes as (z^(2^k))^j and needs (dig + la) / ln(5.83 / rho(1 - 2 z^(2^k)))
-            // terms, where rho(w) = |w + sqrt(w^2 - 1)| is 1 on [-1, 1] and 5.83 at 3: no gain
-            // where z^(2^k) = -1.
-            double dig = Calc.fMC * MultiID.muDMax * Math.Log(10);
-            Func<System.Numerics.Complex, bool, double> terms = (c, cvz) => {
-                double m = Math.Min(c.Magnitude, 1);
-                if (!cvz) return m < 1 ? dig / -Math.Log(m) : double.PositiveInfinity;
-                double n = 0;
-                System.Numerics.Complex t = c, w, r;
-                for (int k = 0; k < 4000; k++) {
-                    double la = k == 0 ? 0 : k * Math.Log(2) * (1 - sr) + (m < 1 ? (Math.Pow(2, k) - 1) * Math.Log(m) : 0);
-                    if (la < -dig) return n;
-                    w = 1 - 2 * t;
-                    r = System.Numerics.Complex.Sqrt(w * w - 1);
-                    double g = Math.Log(5.8284 / Math.Max((w + r).Magnitude, (w - r).Magnitude));
-                    if (g <= 0) return double.PositiveInfinity;
-                    n = Math.Max(n, (dig + la) / g);
-                    t *= t;
-                }
-                return double.PositiveInfinity;
-            };
-            // Taking the even and odd n apart costs the terms of z^2 twice, or those of its own
-            // splits, and is done when that is clearly fewer:
-            // Phi(z, s, a) = 2^-s (Phi(z^2, s, a/2) + z Phi(z^2, s, (a+1)/2)).
-            Func<System.Numerics.Complex, int, double> cost = null;
-            cost = (c, dp) => Math.Min(Math.Min(terms(c, true), terms(c, false)), dp > 0 ? 2 * cost(c * c, dp - 1) : double.PositiveInfinity);
             System.Numerics.Complex zc = new System.Numerics.Complex(zr, zi);
-            double nAcc = terms(zc, true);
-            double nSum = terms(zc, false);
+            double nAcc = LerchTerms(zc, true, sr);
+            double nSum = LerchTerms(zc, false, sr);
             bool acc = nAcc <= nSum;
             int tI;
             Common.InitNAdd(1, "Lerch-tI", out tI);
-            if (2 * cost(zc * zc, 3) < 0.75 * Math.Min(nAcc, nSum)) {
+            // The even and odd n are taken apart when that is clearly fewer terms.
+            if (2 * LerchCost(zc * zc, 3, sr) < 0.75 * Math.Min(nAcc, nSum)) {
                 int t2I;
                 Common.InitNAdd(1, "Lerch-t2I", out t2I);
                 MultiC z2 = new MultiC(Calc.fMC);
