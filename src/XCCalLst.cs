@@ -663,14 +663,7 @@ namespace MyNamespace
                 lastX = new MultiC(Calc.fMC);
                 d &= 1;
                 if (acc) {
-                    d &= 8;
-                    MultiFD.RSqRtF(d);
-                    MultiFD.RAdd1F(3, d);
-                    b &= n;
-                    XPCalLst.PowN(d, b, tI);
-                    MultiFD.DivF(MultiFD.fOne, Common.nList[tI], d);
-                    MultiFD.RAddF(Common.nList[tI], d);
-                    MultiFD.Div1F(d, 2, d);
+                    XPCalLst.CvzDF(n, d, tI);
                 }
                 b &= acc ? -1 : 0;
                 c &= -d;

@@ -21,6 +21,22 @@ namespace MyNamespace
         }
 
         /// <summary>
+        /// d = ((3 + sqrt 8)^n + (3 + sqrt 8)^-n) / 2, the denominator of the accelerated
+        /// alternating sum of n terms; entry tI is scratch.
+        /// </summary>
+        internal static void CvzDF (int n, MultiF d, int tI) {
+            MultiF nF = new MultiF(2);
+            nF &= n;
+            d &= 8;
+            MultiFD.RSqRtF(d);
+            MultiFD.RAdd1F(3, d);
+            XPCalLst.PowN(d, nF, tI);
+            MultiFD.DivF(MultiFD.fOne, Common.nList[tI], d);
+            MultiFD.RAddF(Common.nList[tI], d);
+            MultiFD.Div1F(d, 2, d);
+        }
+
+        /// <summary>
         /// z = 1 - (m+1)^-x + (2m+1)^-x - ..., eta(x) for m = 1 and beta(x) for m = 2, as
         /// (c_0 a_0 + c_1 a_1 + ...) / d with d = ((3 + sqrt 8)^n + (3 + sqrt 8)^-n) / 2,
         /// c_k = b_k - c_(k-1), b_(k+1) = b_k (k + n)(k - n) / ((k + 1/2)(k + 1)), b_0 = -1,
@@ -37,14 +53,7 @@ namespace MyNamespace
             MultiF d = new MultiF(Calc.fMC), b = new MultiF(Calc.fMC), c = new MultiF(Calc.fMC);
             MultiF sum = new MultiF(Calc.fMC), lastX = new MultiF(Calc.fMC), t = new MultiF(Calc.fMC);
             MultiF y = new MultiF(x.N);
-            d &= 8;
-            MultiFD.RSqRtF(d);
-            MultiFD.RAdd1F(3, d);
-            b &= n;
-            XPCalLst.PowN(d, b, tI);
-            MultiFD.DivF(MultiFD.fOne, Common.nList[tI], d);
-            MultiFD.RAddF(Common.nList[tI], d);
-            MultiFD.Div1F(d, 2, d);
+            CvzDF(n, d, tI);
             b &= -1;
             MultiFD.SetToF(d, c);
             MultiFD.ChSF(c);
