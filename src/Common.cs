@@ -45,12 +45,12 @@ namespace MyNamespace
 		}
 
 		/// <summary>
-		/// The variable of that name, added as zero when it is absent.
+		/// The variable of that name, added as zero at the working size when it is absent.
 		/// </summary>
 		public static void LFindAdd(string name, out int i)
 		{
 			i = Find(name);
-			if (i < 0) InitNAdd(1, name, out i);
+			if (i < 0) InitNAdd(Calc.fMC, name, out i);
 		}
 
 		/// <summary>

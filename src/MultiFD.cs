@@ -482,12 +482,12 @@ namespace MyNamespace
 		}
 
 		/// <summary>
-		/// Cuts x to the limbs the screen shows, fMC - fTn, without rounding.
+		/// Cuts x to the limbs the screen shows, fMC - fTn, without rounding; z grows to hold them.
 		/// </summary>
 		public static void LopF(MultiF x, MultiF z)
 		{
 			int k = Math.Max(x.N - Math.Max(Calc.fMC - fTn, 1), 0);
-			PutF(x.V, k, x.N, x.C + k, x.S, z.V.Length, z);
+			PutF(x.V, k, x.N, x.C + k, x.S, x.N - k, z);
 		}
 
 		/// <summary>

@@ -627,8 +627,40 @@ namespace MyNamespace
             bool acc = nAcc <= nSum;
             int tI;
             Common.InitNAdd(1, "Lerch-tI", out tI);
+            double ar;
+            MultiFD.GetDbF(out ar, a);
+            // The sums of the A_j need terms that fall from n = 0. For Re(a) < 0 they rise to a
+            // peak near n = -Re(a), so the terms up to the first n with Re(n + a) > 0 are summed
+            // directly: Phi(z, s, a) = sum over n < m of z^n / (n + a)^s + z^m Phi(z, s, a + m).
+            if (ar < 0) {
+                int m = (int)Math.Floor(-ar) + 1;
+                MultiC zn, an, pw, sum;
+                zn = new MultiC(Calc.fMC);
+                an = new MultiC(Calc.fMC);
+                pw = new MultiC(Calc.fMC);
+                sum = new MultiC(Calc.fMC);
+                zn &= 1;
+                an &= a;
+                for (int n = 0; n < m; n++) {
+                    XCCalLst.PowNC(an, s, pw);
+                    sum += zn / pw;
+                    zn *= z;
+                    an += MultiCD.cOne;
+                    MultiID.MuInterrupt();
+                    if (MultiID.muAbort || MultiID.muErr) {
+                        break;
+                    }
+                }
+                XCCalLst.Lerch(z, s, an, tI);
+                XCCalLst.RMulN(zn, tI);
+                XCCalLst.AddN(sum, Common.nList[tI], zI);
+                MultiCD.DoneC(sum);
+                MultiCD.DoneC(pw);
+                MultiCD.DoneC(an);
+                MultiCD.DoneC(zn);
+            }
             // The even and odd n are taken apart when that is clearly fewer terms.
-            if (2 * LerchCost(zc * zc, 3, sr) < 0.75 * Math.Min(nAcc, nSum)) {
+            else if (2 * LerchCost(zc * zc, 3, sr) < 0.75 * Math.Min(nAcc, nSum)) {
                 int t2I;
                 Common.InitNAdd(1, "Lerch-t2I", out t2I);
                 MultiC z2 = new MultiC(Calc.fMC);
@@ -3525,6 +3557,7 @@ namespace MyNamespace
                 XPCalLst.RSqRtN(t2I);
                 XPCalLst.RAddN(Common.nList[t2I], tI);
                 XPCalLst.RLnN(tI);
+                Common.nList[tI].S = !x.S;
                 // Real |x| > 1: the real part is pi for negative x and 0 for positive x.
                 if (x.S) {
                     int piI = XPCalLst.GetPiPtr();
@@ -3534,7 +3567,6 @@ namespace MyNamespace
                 else {
                     Calc.ClearNF(zI);
                 }
-                Common.nList[tI].S = !x.S;
                 MultiFD.SetToFS(Common.nList[tI], Common.nList[zI].I);
 
             }

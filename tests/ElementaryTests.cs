@@ -420,6 +420,8 @@ namespace MultiCalc.Tests
             Is("asin 2 + acos 2", w, HalfPi);
             XCCalLst.ASinN(X("-2"), z); Is("asin -2", z, "-" + HalfPi, "-" + L2p3);
             XCCalLst.ACosN(X("-2"), z); Is("acos -2", z, Pi, L2p3);
+            z = XI("-2");
+            XCCalLst.RACosN(z); Is("racos -2", z, Pi, L2p3);
         }
 
         [Fact]

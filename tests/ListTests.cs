@@ -216,6 +216,24 @@ namespace MultiCalc.Tests
             Assert.Equal("1.23456789012345678901234567890123", V(z));
         }
 
+        /// <summary>
+        /// LopN keeps the top fMC - fTn limbs into a variable made by it as into an old one, also
+        /// into one made before fMC was raised.
+        /// </summary>
+        [Fact]
+        public void LopNIntoANewVariable()
+        {
+            int u = Set("u", "123456789012345678901", "1.5"), n;
+            Common.LFindAdd("lopNew", out n);
+            XCCalLst.LopN(L(u), n);
+            Assert.Equal("123456789012345678901 + 1.5 * i", V(n));
+            Common.LFindAdd("lopOld", out n);
+            Calc.fMC = 12;
+            Set("u", "1.2345678901234567890123456789012345678901234567890123456789012345678901234567890123456789");
+            XCCalLst.LopN(L(u), n);
+            Assert.Equal("1.23456789012345678901234567890123456789012345678901234567890123456789012345678901", V(n));
+        }
+
         [Fact]
         public void ModuloFMB()
         {

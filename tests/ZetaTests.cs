@@ -273,6 +273,22 @@ namespace MultiCalc.Tests
             Reported("Cannot always compute Polylog(s, x) for x < -1 and s != 2", L(z));
         }
 
+        /// <summary>
+        /// For Re(a) &lt; 0 the terms rise to a peak near n = -Re(a) before they fall.
+        /// </summary>
+        [Fact]
+        public void LerchWithReABelowZero()
+        {
+            int s = Set("s", "2"), a = Set("a", "-50.5"), z = Set("z", "0");
+            XCCalLst.ZetaHN(L(s), L(a), z);
+            Near("9.84999718608248422741552249622367215923252537575629", L(z), 35);
+            int x = Set("x", "0.9");
+            Set("s", "3");
+            Set("a", "-100.5");
+            XCCalLst.Lerch(L(x), L(s), L(a), z);
+            Near("-0.0000408939198941146794423799787360014480175559583", L(z), 35);
+        }
+
         [Fact]
         public void HigherPrecision()
         {
