@@ -69,7 +69,7 @@ namespace MyNamespace
 		
 		public static void SetToSIC(MultiSI x, MultiC z)
 		{
-			MultiFD.SetToSIF(x, z); z.I = MultiFD.fZero;
+			MultiFD.SetToSIF(x, z); z.I &= 0;
 		}
 
 		public static void SetToCS(MultiC x, MultiC z)
@@ -608,7 +608,7 @@ namespace MyNamespace
 		
 		public static void IntC(MultiC x, MultiC z)
 		{
-			MultiFD.IntF(x, z); z.I = MultiFD.fZero;
+			MultiFD.IntF(x, z); z.I &= 0;
 		}
 		
 		public static void RIntC(MultiC z)

@@ -279,12 +279,12 @@ namespace MyNamespace
 			return x;
 		}
 		/// <summary>
-		/// Equals and GetHashCode are overridden alongside the == and != operators. Neither calls
-		/// the compare routine.
+		/// Equals and GetHashCode are overridden alongside the == and != operators. Equals compares
+		/// values as == does; GetHashCode is the same for every value.
 		/// </summary>
 		public override bool Equals(object o)
 		{
-			return true;
+			return (o is MultiF) && (MultiFD.CompFF((MultiF)o,this)==0);
 		}
 		
 		public override int GetHashCode()
@@ -581,7 +581,7 @@ namespace MyNamespace
 		}
 		public override bool Equals(object o)
 		{
-			return true;
+			return (o is MultiC) && (MultiCD.CompCC((MultiC)o,this)==0);
 		}
 		
 		public override int GetHashCode()

@@ -36,7 +36,7 @@ namespace MyNamespace
 		}
 
 		/// <summary>
-		/// Frees the limbs but leaves a usable zero, since shared zeros are handed to it too.
+		/// Frees the limbs but leaves a usable zero.
 		/// </summary>
 		public static void DoneSI(MultiSI z)
 		{

@@ -109,6 +109,7 @@ namespace MultiCalc.Tests
             Assert.True(F("-9223372036854775808") == long.MinValue);
             Assert.True(F("9223372036854775808") != long.MaxValue && long.MaxValue == F("9223372036854775807"));
             Assert.True(F("-1") > F("-2") && F("1E+20") > F("1E+19") && F("0.5") <= F("0.5") && !(F("0.5") < F("0.5")));
+            Assert.True(F("0.5").Equals(F("0.50")) && !F("0.5").Equals(F("5")) && !F("5").Equals(null));
             MultiC c = C("2", "0");
             Assert.True(c == 2 && 2 == c && 2L == c && c != 3L);
             c.I &= 1;
@@ -139,6 +140,14 @@ namespace MultiCalc.Tests
             Assert.Equal("-3 + 3 * i", Cs(z));
             MultiCD.IntC(x, z);
             Assert.Equal("-2", Cs(z));
+            // The cleared imaginary part is z's own, not the shared zero.
+            MultiCD.FracC(x, z);
+            MultiCD.IntC(x, z);
+            Assert.Equal("-2", Cs(z));
+            z &= (MultiSI)C("7", "0");
+            MultiCD.RAddC(C("0", "1"), z);
+            Assert.Equal("7 + 1 * i", Cs(z));
+            Assert.True(MultiFD.ZTestF(MultiFD.fZero));
             z = C("1", "2");
             MultiCD.LopC(C("1.23456789012345678901234567890123456789012345", "0"), z);
             Assert.Equal("1.23456789012345678901234567890123", Cs(z));
@@ -154,6 +163,7 @@ namespace MultiCalc.Tests
             Assert.Equal(-1, MultiCD.CompCC(b, a));
             Assert.Equal(0, MultiCD.CompCC(a, C("1", "2")));
             Assert.True(a < b && b > a && a <= b && !(a >= b) && a != b && a == C("1", "2"));
+            Assert.True(a.Equals(C("1", "2")) && !a.Equals(b) && !a.Equals(null) && !a.Equals("1 + 2 * i"));
             Assert.Equal(1, MultiCD.CompCC(a, C("2", "0")));
             Assert.Equal("1 + 2 * i", Cs(a));
         }
