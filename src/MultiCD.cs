@@ -91,16 +91,16 @@ namespace MyNamespace
 			//	Trick is, mod for clearing a single f type,
 			//	 it will NOT be appropriate for clearing a z type.
 
-			long tempLg = Math.Max( z.N + z.C, z.I.N + z.I.C );
+			long maxTop = Math.Max( z.N + z.C, z.I.N + z.I.C );
 			
-			long realNum = z.N + z.C;
+			long partTop = z.N + z.C;
             // A part lying Calc.fMC - n or more limbs below the larger one is cleared as rounding
             // noise relative to the other.
-            if ( (tempLg - realNum) >= Calc.fMC - n )
+            if ( (maxTop - partTop) >= Calc.fMC - n )
 				MultiFD.ClearF(z);
 
-			realNum = z.I.N + z.I.C;
-            if ( (tempLg - realNum) >= Calc.fMC - n )
+			partTop = z.I.N + z.I.C;
+            if ( (maxTop - partTop) >= Calc.fMC - n )
 				MultiFD.ClearF(z.I);
 		}
 		
@@ -321,8 +321,7 @@ namespace MyNamespace
 			{
 				// Adding baseM pads the limb with leading digits, so the scan can find the first
 				// significant digit by position.
-				int tempI = MultiID.baseM + z.V[z.N - 1];
-				string st = tempI.ToString();
+				string st = (MultiID.baseM + z.V[z.N - 1]).ToString();
 				j = 1;
 				do
 				{
@@ -344,8 +343,7 @@ namespace MyNamespace
 				{
 					if ( z.N > 1 )
 					{
-						int tempI2 = MultiID.baseM + z.V[z.N - 2];
-						st = tempI2.ToString();
+						st = (MultiID.baseM + z.V[z.N - 2]).ToString();
 					}
 					else
 						st = MultiID.baseM.ToString();
@@ -361,8 +359,7 @@ namespace MyNamespace
 			didZ = k;
 			if (-z.C == 2)
 			{
-				int tempI = MultiID.baseM + (z.N > 1 ? z.V[1] : 0);
-				string st = tempI.ToString();
+				string st = (MultiID.baseM + (z.N > 1 ? z.V[1] : 0)).ToString();
 				int t = MultiID.muDMax + 1;
 				j = 1;
 				Write1C(st, ref j, t, ref k, didZ, outB, outF, ref tot, width);
@@ -576,10 +573,10 @@ namespace MyNamespace
 		{
 			// The expanded precision state is saved and restored around the divide, so callers
 			// keep their working precision.
-			bool tempB = MultiFD.expanded; int tempI = Calc.fMC, tempI2 = MultiID.mMax;
+			bool expan = MultiFD.expanded; int fMC = Calc.fMC, mMx = MultiID.mMax;
 			XPCalLst.Expand();
 			z &= (MultiF) u / d; z.I &= u.I / d;
-			MultiFD.expanded = tempB; Calc.fMC = tempI; MultiID.mMax = tempI2;
+			MultiFD.expanded = expan; Calc.fMC = fMC; MultiID.mMax = mMx;
 			NormC(z);
 		}
 		
