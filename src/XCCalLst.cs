@@ -20,7 +20,7 @@ namespace MyNamespace
         /// destination.
         /// </summary>
         public static void RAddN (MultiF x, int zI) {
-            XCCalLst.AddN((MultiF)Common.nList[zI], x, zI);
+            XCCalLst.AddN(Common.nList[zI], x, zI);
         }
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace MyNamespace
         /// not x minus slot.
         /// </summary>
         public static void RSubN (MultiF x, int zI) {
-            XCCalLst.SubN((MultiF)Common.nList[zI], x, zI);
+            XCCalLst.SubN(Common.nList[zI], x, zI);
         }
 
         /// <summary>
@@ -50,11 +50,11 @@ namespace MyNamespace
         }
 
         public static void RAddN (MultiC x, int zI) {
-            XCCalLst.AddN((MultiC)Common.nList[zI], x, zI);
+            XCCalLst.AddN(Common.nList[zI], x, zI);
         }
 
         public static void RSubN (MultiC x, int zI) {
-            XCCalLst.SubN((MultiC)Common.nList[zI], x, zI);
+            XCCalLst.SubN(Common.nList[zI], x, zI);
         }
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace MyNamespace
             MultiID.WriteLn((RichTextBox)null, outF);
             MultiID.WriteTLn2((RichTextBox)null, outF, "Base(" + MultiID.baseO + ")", ref tot, width);
             MultiID.WriteT((RichTextBox)null, outF, Common.nList[zI].Nm + " =", ref tot, width);
-            MultiCD.WriteC((RichTextBox)null, outF, (MultiC)Common.nList[zI], ref tot, width);
+            MultiCD.WriteC((RichTextBox)null, outF, Common.nList[zI], ref tot, width);
             MultiID.WriteLn((RichTextBox)null, outF);
         }
 
@@ -239,7 +239,7 @@ namespace MyNamespace
         }
 
         public static void RMulN (MultiC x, int zI) {
-            XCCalLst.MulN((MultiC)Common.nList[zI], x, zI);
+            XCCalLst.MulN(Common.nList[zI], x, zI);
         }
 
         /// <summary>
@@ -308,7 +308,7 @@ namespace MyNamespace
         }
 
         public static void RSqN (int zI) {
-            XCCalLst.MulN((MultiC)Common.nList[zI], (MultiC)Common.nList[zI], zI);
+            XCCalLst.MulN(Common.nList[zI], Common.nList[zI], zI);
         }
 
         /// <summary>
@@ -824,10 +824,10 @@ namespace MyNamespace
             MultiCD.MulC(zp1m2_1d2, Common.nList[tI], zp1m2_1d2);
             zp1m2_1d2 -= xRInt;
             int piI = XPCalLst.GetPiPtr();
-            XCCalLst.MulN(MultiFD.fTwo, (MultiF)Common.nList[piI], tI);
+            XCCalLst.MulN(MultiFD.fTwo, Common.nList[piI], tI);
             XCCalLst.RLnN(tI);
-            XCCalLst.MulN(MultiFD.fHalf, (MultiF)Common.nList[tI], tI);
-            zp1m2_1d2 += (MultiC)Common.nList[tI];
+            XCCalLst.MulN(MultiFD.fHalf, Common.nList[tI], tI);
+            zp1m2_1d2 += Common.nList[tI];
 
             // The series term is B(i) / (i * iD * z^(i-1)) with i = 2, 4, 6, … and iD = i - 1. For
             // example the first term is B(2)/(2*1*z), the next B(4)/(4*3*z^3).
@@ -846,7 +846,7 @@ namespace MyNamespace
             
             // The Bernoulli table is generated only up to the smaller of n and the calculator's
             // limit.
-            mn = (int)Math.Min(n, Calc.limBern);
+            mn = Math.Min(n, Calc.limBern);
             Common.GenBernI(mn);
             MultiC denom, drTot;
             denom = new MultiC(Calc.fMC);
@@ -906,13 +906,13 @@ namespace MyNamespace
             if (inConv) {
                 int temp;
                 Common.InitNAdd(1, "GamN-t2I", out temp);
-                XCCalLst.MulN(x, (MultiC)Common.nList[piI], temp);
+                XCCalLst.MulN(x, Common.nList[piI], temp);
                 XCCalLst.RSinN(temp);
                 XCCalLst.RMulN(Common.nList[temp], tI);
                 XCCalLst.DivN(Common.nList[piI], Common.nList[tI], tI);
                 Common.LDelete(temp);
             }
-            Calc.SetToN((MultiC)Common.nList[tI], zI);
+            Calc.SetToN(Common.nList[tI], zI);
             Common.LDelete(tI);
             MultiFD.DoneF(zp1m2_1d2);
             MultiFD.DoneF(xRInt);
@@ -996,10 +996,10 @@ namespace MyNamespace
                 i &= m;
                 XCCalLst.PowN(i ,z ,tI);
                 if (neg) {
-                    MultiCD.RSubC((MultiC)Common.nList[tI] , a1dm);
+                    MultiCD.RSubC(Common.nList[tI] , a1dm);
                 }
                 else {
-                    MultiCD.RAddC((MultiC)Common.nList[tI] , a1dm);
+                    MultiCD.RAddC(Common.nList[tI] , a1dm);
                 }
                 if (MultiID.statReq2) {
                     MultiID.nDone = m-2;
@@ -1011,7 +1011,7 @@ namespace MyNamespace
             i &= np1m4;
             XCCalLst.PowN(i ,z , tI);
             XCCalLst.RMulN(MultiCD.cHalf , tI);
-            MultiCD.RAddC((MultiC)Common.nList[tI] , a1dm);   // sum
+            MultiCD.RAddC(Common.nList[tI] , a1dm);   // sum
             MultiCD.ChSC(z);
 
             MultiC tc1 , powt , powb , e2 , drTerm;
@@ -1027,7 +1027,7 @@ namespace MyNamespace
             powt &= z;
             powt += 1;
             XCCalLst.PowN(i ,powt ,tI);
-            MultiCD.Mul1C((MultiC)Common.nList[tI] , 4 , a2);
+            MultiCD.Mul1C(Common.nList[tI] , 4 , a2);
             powt &= z;
             powb &= powt;
             Common.GenBernI(Calc.limBern);
@@ -1049,7 +1049,7 @@ namespace MyNamespace
                     MultiCD.AddC(powt , MultiCD.cOne , powt);
                     MultiCD.MulC(powt , powb , powb);
                 }
-                MultiCD.MulC(drTerm , (MultiC)Common.nList[tI] , drTerm);
+                MultiCD.MulC(drTerm , Common.nList[tI] , drTerm);
                 MultiCD.DivC(drTerm , a2 , drTerm);
 
                 MultiCD.AddC(a1dm , drTerm , e0p);
@@ -1169,7 +1169,7 @@ namespace MyNamespace
                     Calc.degMode = degM;
                     int piPtr = XPCalLst.GetPiPtr();
                     MultiC dbl = new MultiC(Calc.fMC, Calc.fMC);
-                    MultiCD.DivC(MultiCD.cTwo, (MultiC)Common.nList[piPtr], dbl);
+                    MultiCD.DivC(MultiCD.cTwo, Common.nList[piPtr], dbl);
                     XCCalLst.PowN(dbl, y, M);
                     MultiCD.MulC(Common.nList[M], result, result);
                     XCCalLst.GamN(y, M);
@@ -1221,10 +1221,10 @@ namespace MyNamespace
                     long nVal;
                     Math.DivRem((long)p, 4, out nVal);
                     if (nVal==1) {
-                        XCCalLst.SubN((MultiC)Common.nList[M], MultiCD.cOne, la);
+                        XCCalLst.SubN(Common.nList[M], MultiCD.cOne, la);
                     }
                     else {
-                        XCCalLst.AddN((MultiC)Common.nList[M], MultiCD.cOne, la);
+                        XCCalLst.AddN(Common.nList[M], MultiCD.cOne, la);
                     }
 
                     // Once p^s ± 1 equals p^s at working precision, every further factor is 1 and
@@ -1388,7 +1388,7 @@ namespace MyNamespace
                 neg = !neg;
                 MultiCD.SetTo1C(k, two);
                 XCCalLst.PowN(two, xp, tI);
-                MultiCD.MulCF((MultiC)Common.nList[tI], fac1, bTerm1);
+                MultiCD.MulCF(Common.nList[tI], fac1, bTerm1);
                 if (neg) {
                     MultiCD.RSubC(bTerm1, asum);
                 }
@@ -1428,10 +1428,10 @@ namespace MyNamespace
                 MultiFD.SetTo1F(k, two);
                 XCCalLst.PowN(two, xp, tI);
                 if (neg) {
-                    MultiCD.RSubC((MultiC)Common.nList[tI], asum);
+                    MultiCD.RSubC(Common.nList[tI], asum);
                 }
                 else {
-                    MultiCD.RAddC((MultiC)Common.nList[tI], asum);
+                    MultiCD.RAddC(Common.nList[tI], asum);
                 }
             }
             MultiFD.DoneF(kPls1);
@@ -1457,7 +1457,7 @@ namespace MyNamespace
                 XCCalLst.GamN(xp, tI);
                 MultiCD.MulC(Common.nList[tI], asum, asum);
                 XCCalLst.PowN(MultiCD.cTwo, xp, tI);
-                MultiCD.SubC(MultiCD.cOne, (MultiC)(Common.nList[tI]), denom2);
+                MultiCD.SubC(MultiCD.cOne, Common.nList[tI], denom2);
                 MultiCD.MulC(denom2, asum, asum);
                 XCCalLst.RInvN(tI);
                 MultiCD.SubC(MultiCD.cHalf, Common.nList[tI], denom2);
@@ -1504,8 +1504,8 @@ namespace MyNamespace
             XCCalLst.PowN(MultiCD.cTwo, x, tI);
             MultiCD.ChSC(x);
             MultiC fac1 = new MultiC(Calc.fMC);
-            MultiCD.SubC(MultiCD.cOne, (MultiC)Common.nList[tI], fac1);
-            MultiCD.MulC((MultiC)Common.nList[zetaI], fac1, fac1);
+            MultiCD.SubC(MultiCD.cOne, Common.nList[tI], fac1);
+            MultiCD.MulC(Common.nList[zetaI], fac1, fac1);
             Calc.SetToN(fac1, zI);
             MultiFD.DoneF(fac1);
             Common.LDelete(tI);
@@ -1540,10 +1540,10 @@ namespace MyNamespace
             int t2I;
             Common.InitNAdd(1, "ZetaN-t2I", out t2I);
             XCCalLst.SubN(MultiCD.cOne, x, t2I);
-            XCCalLst.PowN(MultiCD.cTwo, (MultiC)Common.nList[t2I], t2I);
+            XCCalLst.PowN(MultiCD.cTwo, Common.nList[t2I], t2I);
             MultiC fac1 = new MultiC(Calc.fMC);
-            MultiCD.SubC(MultiCD.cOne, (MultiC)Common.nList[t2I], fac1);
-            MultiCD.DivC((MultiC)Common.nList[tI], fac1, fac1);
+            MultiCD.SubC(MultiCD.cOne, Common.nList[t2I], fac1);
+            MultiCD.DivC(Common.nList[tI], fac1, fac1);
             Calc.SetToN(fac1, zI);
             MultiCD.DoneC(fac1);
             Common.LDelete(t2I);
@@ -1614,7 +1614,7 @@ namespace MyNamespace
             int tI;
             Common.InitNAdd(1, "PsiN-tI", out tI);
             XCCalLst.LnN(xRInt, tI);
-            MultiCD.AddC(recip, (MultiC)Common.nList[tI], recip);
+            MultiCD.AddC(recip, Common.nList[tI], recip);
             MultiF i = new MultiF(1);     // working variable for B#(i)
             i.V[0] = 2;
             MultiC xRIntPk, xPRINt2;
@@ -1624,7 +1624,7 @@ namespace MyNamespace
             xRIntPk &= xPRINt2;
 
             int mn, k;
-            mn = (int)Math.Min(n, Calc.limBern);
+            mn = Math.Min(n, Calc.limBern);
             Common.GenBernI(mn);
             MultiC denom, drTot;
             denom = new MultiC(Calc.fMC);
@@ -1690,11 +1690,11 @@ namespace MyNamespace
                 Common.InitNAdd(1, "PsiN-t2I", out tI2);
                 bool degM = Calc.degMode;
                 Calc.degMode = false;
-                XCCalLst.MulN(x, (MultiC)Common.nList[piI], tI2);
+                XCCalLst.MulN(x, Common.nList[piI], tI2);
                 XCCalLst.RTanN(tI2);
                 XCCalLst.DivN(Common.nList[piI], Common.nList[tI2], tI);
                 Calc.degMode = degM;
-                MultiCD.SubC(recip, (MultiC)Common.nList[tI], recip);
+                MultiCD.SubC(recip, Common.nList[tI], recip);
                 Common.LDelete(tI2);
             }
             Calc.SetToN(recip, zI);
@@ -1725,7 +1725,7 @@ namespace MyNamespace
 
         public static void RFac2N (int zI, int t2I) {
 
-            XPCalLst.Fac2N((MultiC)Common.nList[zI], (MultiC)Common.nList[t2I], zI, false);
+            XPCalLst.Fac2N(Common.nList[zI], Common.nList[t2I], zI, false);
             MultiFD.ClearF(Common.nList[zI].I);
             Calc.NormN(zI);
         }
@@ -1739,7 +1739,7 @@ namespace MyNamespace
 
         public static void RFacMB2N (int zI , int t2I) {
 
-            XPCalLst.Fac2N((MultiC)Common.nList[zI], (MultiC)Common.nList[t2I], zI, true);
+            XPCalLst.Fac2N(Common.nList[zI], Common.nList[t2I], zI, true);
             MultiFD.ClearF(Common.nList[zI].I);
             Calc.NormN(zI);
         }
@@ -1760,22 +1760,22 @@ namespace MyNamespace
 
         public static void RBetaN (int zI) {
 
-            XCCalLst.BetaN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.BetaN(Common.nList[zI] , zI);
         }
 
         public static void RErfN (int zI) {
 
-            XCCalLst.ErfN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.ErfN(Common.nList[zI] , zI);
         }
 
         public static void RErfCN (int zI) {
 
-            XCCalLst.ErfCN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.ErfCN(Common.nList[zI] , zI);
         }
 
         public static void REtaN (int zI) {
 
-            XCCalLst.EtaN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.EtaN(Common.nList[zI] , zI);
         }
 
         /// <summary>
@@ -1837,22 +1837,22 @@ namespace MyNamespace
 
         public static void RLambdaN (int zI) {
 
-            XCCalLst.LambdaN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.LambdaN(Common.nList[zI] , zI);
         }
 
         public static void RZetaN (int zI) {
 
-            XCCalLst.ZetaN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.ZetaN(Common.nList[zI] , zI);
         }
 
         public static void RGamN (int zI) {
 
-            XCCalLst.GamN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.GamN(Common.nList[zI] , zI);
         }
 
         public static void RPsiN (int zI) {
 
-            XCCalLst.PsiN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.PsiN(Common.nList[zI] , zI);
         }
 
         //////////////////////////////////////////////////////////
@@ -1917,7 +1917,7 @@ namespace MyNamespace
             MultiCD.FloorC(z, z);
             MultiC rem = new MultiC(Calc.fMC);
             // The remainder is computed from the slot before it is overwritten by the root.
-            rem &= (MultiC)Common.nList[zI] - z * z;
+            rem &= Common.nList[zI] - z * z;
             Calc.SetToN(z, zI);
             Calc.SetToN(rem, rI);
         }
@@ -1927,7 +1927,7 @@ namespace MyNamespace
         }
 
         public static void RInvN (int zI) {
-            XCCalLst.InvN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.InvN(Common.nList[zI] , zI);
         }
 
         /// <summary>
@@ -1952,7 +1952,7 @@ namespace MyNamespace
         }
 
         public static void RModFMBN (int zI) {
-            XCCalLst.ModFMBN((MultiF)Common.nList[zI] , zI);
+            XCCalLst.ModFMBN(Common.nList[zI] , zI);
         }
 
 
@@ -2023,7 +2023,7 @@ namespace MyNamespace
 
         public static void RSinN (int zI) {
 
-            XCCalLst.SinN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.SinN(Common.nList[zI] , zI);
         }
 
         /// <summary>
@@ -2085,7 +2085,7 @@ namespace MyNamespace
 
         public static void RCosN (int zI) {
 
-            XCCalLst.CosN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.CosN(Common.nList[zI] , zI);
         }
 
         /// <summary>
@@ -2095,7 +2095,7 @@ namespace MyNamespace
         public static void TanN (MultiC x, int zI) {
 
             if (MultiFD.ZTestF(x.I)) {
-                XPCalLst.TanN((MultiF)x, zI);
+                XPCalLst.TanN(x, zI);
                 MultiFD.ClearF(Common.nList[zI].I);
                 Calc.NormN(zI);
                 return;
@@ -2123,7 +2123,7 @@ namespace MyNamespace
             }
             else {
                 Common.InitNAdd(1, "TanN-t2I", out t2I);
-                XCCalLst.RAddN((MultiC)Common.nList[tI], tI);
+                XCCalLst.RAddN(Common.nList[tI], tI);
                 XPCalLst.CosN(Common.nList[tI], vI);
                 XPCalLst.CosHN(Common.nList[tI].I, t2I);
                 XPCalLst.RAddN(Common.nList[vI], t2I);
@@ -2147,7 +2147,7 @@ namespace MyNamespace
 
         public static void RTanN (int zI) {
 
-            XCCalLst.TanN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.TanN(Common.nList[zI] , zI);
         }
 
         /// <summary>
@@ -2255,7 +2255,7 @@ namespace MyNamespace
 
         public static void RATanN (int zI) {
 
-            XCCalLst.ATanN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.ATanN(Common.nList[zI] , zI);
         }
 
         /// <summary>
@@ -2283,7 +2283,7 @@ namespace MyNamespace
 
             XCCalLst.SqN(x, tI);
             XCCalLst.SqN(y, t2I);
-            XCCalLst.RAddN((MultiC)Common.nList[t2I], tI);
+            XCCalLst.RAddN(Common.nList[t2I], tI);
             XCCalLst.RSqRtN(tI);
             // Assembles x + i*y for complex x and y: real part x.r - y.i, imaginary part x.i +
             // y.r.
@@ -2460,7 +2460,7 @@ namespace MyNamespace
             }
             MultiF zRpart = new MultiF(z.N);
             zRpart &= (MultiF)z;
-            XPCalLst.SetToNM(z.I, (MultiF)z);
+            XPCalLst.SetToNM(z.I, z);
             XPCalLst.SetToNM(zRpart, z.I);
             z.S = false;
             z.I.S = false;
@@ -2482,7 +2482,7 @@ namespace MyNamespace
             FloorN(x / y , vI);
             RMulN(-y , vI);
             RAddN(x , vI);
-            Calc.SetToNM((MultiC)Common.nList[vI], z);
+            Calc.SetToNM(Common.nList[vI], z);
             Common.LDelete(vI);
 
             MultiCD.ClearSmall(z);
@@ -2508,7 +2508,7 @@ namespace MyNamespace
             FloorN(x / y , vI);
             RMulN(-y , vI);
             RAddN(x , vI);
-            Calc.SetToNM((MultiC)Common.nList[vI], z);
+            Calc.SetToNM(Common.nList[vI], z);
             Common.LDelete(vI);
             MultiFD.expanded = expan;
             Calc.fMC = fMC;
@@ -2526,7 +2526,7 @@ namespace MyNamespace
         }
 
         public static void RModN (MultiC x , int zI) {
-            XCCalLst.ModN((MultiC)Common.nList[zI] , x , zI);
+            XCCalLst.ModN(Common.nList[zI] , x , zI);
         }
 
         //////////////////////////////////////////////////////////
@@ -2564,7 +2564,7 @@ namespace MyNamespace
                 Calc.degMode = true;
                 XCCalLst.CosN(x * 180 , tI);
                 Calc.degMode = degM;
-                Calc.SetToN((avN - (MultiC)Common.nList[tI] / avN) / sr5, zI);
+                Calc.SetToN((avN - Common.nList[tI] / avN) / sr5, zI);
 
                 Common.LDelete(tI);
                 MultiCD.DoneC(avN);
@@ -2625,7 +2625,7 @@ namespace MyNamespace
             GamLN(a, x, tI);
             GamN(a, vI);
             MultiC temp = new MultiC(Calc.fMC);
-            MultiCD.DivC((MultiC)Common.nList[tI], (MultiC)Common.nList[vI], temp);
+            MultiCD.DivC(Common.nList[tI], Common.nList[vI], temp);
             Calc.NormNM(temp);
             Calc.SetToN(temp, zI);
             MultiCD.DoneC(temp);
@@ -2687,7 +2687,7 @@ namespace MyNamespace
             GamUN(a, x, tI);
             GamN(a, vI);
             MultiC temp = new MultiC(Calc.fMC);
-            MultiCD.DivC((MultiC)Common.nList[tI], (MultiC)Common.nList[vI], temp);
+            MultiCD.DivC(Common.nList[tI], Common.nList[vI], temp);
             Calc.NormNM(temp);
             Calc.SetToN(temp, zI);
             MultiCD.DoneC(temp);
@@ -2759,7 +2759,7 @@ namespace MyNamespace
                 Common.InitNAdd(1, "GamLN-tI", out tI);
                 XCCalLst.GamUC(a, x, z);
                 XCCalLst.GamN(a, tI);
-                z &= (MultiC)Common.nList[tI] - z;
+                z &= Common.nList[tI] - z;
                 Common.LDelete(tI);
             }
             Calc.NormNM(z);
@@ -2825,7 +2825,7 @@ namespace MyNamespace
                 }
                 else {
                     XCCalLst.GamN(a, tI);
-                    z &= (MultiC)Common.nList[tI] - z;
+                    z &= Common.nList[tI] - z;
                 }
                 Common.LDelete(tI);
             }
@@ -2918,7 +2918,7 @@ namespace MyNamespace
                         int vI;
                         Common.InitNAdd(1, "GamUC-tI", out vI);
                         XCCalLst.LnN(x, vI);
-                        pk &= a * (MultiC)Common.nList[vI] - x;
+                        pk &= a * Common.nList[vI] - x;
                         XCCalLst.ExpN(pk, vI);
                         MultiCD.MulC(ratio , Common.nList[vI] , z);
                         Common.LDelete(vI);
@@ -3015,7 +3015,7 @@ namespace MyNamespace
                     int vI;
                     Common.InitNAdd(1, "GamLS-tI", out vI);
                     XCCalLst.LnN(x, vI);
-                    s &= a * (MultiC)Common.nList[vI] - x;
+                    s &= a * Common.nList[vI] - x;
                     XCCalLst.ExpN(s, vI);
                     MultiCD.MulC(cc , Common.nList[vI] , z);
                     Common.LDelete(vI);
@@ -3179,7 +3179,7 @@ namespace MyNamespace
                 int tI;
                 Common.InitNAdd(1, "BetaCN-tI", out tI);
                 XCCalLst.BinoGN(z, y1, tI);
-                z &= x * (MultiC)Common.nList[tI];
+                z &= x * Common.nList[tI];
 
                 XCCalLst.InvN(z, zI);
                 Common.LDelete(tI);
@@ -3278,11 +3278,11 @@ namespace MyNamespace
 
                 XCCalLst.GamN(sub, t1I);
                 temp = new MultiC(Calc.fMC);
-                temp &= (MultiC)Common.nList[t0I]/(MultiC)Common.nList[t1I];
+                temp &= Common.nList[t0I]/Common.nList[t1I];
                 sub &= y + 1;   // b + 1
                 XCCalLst.GamN(sub, t1I);
 
-                temp /= (MultiC)Common.nList[t1I];
+                temp /= Common.nList[t1I];
                 Calc.SetToN(temp, zI);
 
                 Common.nList[zI].S = Common.nList[zI].S ^ odd;
@@ -3507,7 +3507,7 @@ namespace MyNamespace
         }
 
         public static void RASinN (int zI) {
-            XCCalLst.ASinN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.ASinN(Common.nList[zI] , zI);
         }
 
         /// <summary>
@@ -3617,7 +3617,7 @@ namespace MyNamespace
         }
 
         public static void RACosN (int zI) {
-            XCCalLst.ACosN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.ACosN(Common.nList[zI] , zI);
         }
 
 
@@ -3678,7 +3678,7 @@ namespace MyNamespace
         }
 
         public static void RExpLN (int zI) {
-            XCCalLst.ExpLN((MultiC)Common.nList[zI], true, zI);
+            XCCalLst.ExpLN(Common.nList[zI], true, zI);
         }
 
         public static void ExpN (MultiC x, int zI) {
@@ -3686,7 +3686,7 @@ namespace MyNamespace
         }
 
         public static void RExpN (int zI) {
-            XCCalLst.ExpN((MultiC)Common.nList[zI], zI);
+            XCCalLst.ExpN(Common.nList[zI], zI);
         }
 
         // natural log with argument of 1 + X, Argument is L1  for Log1
@@ -3723,7 +3723,7 @@ namespace MyNamespace
                 XPCalLst.RLnN(tI);
             }
             else if (MultiFD.ZTestF(y.I)) {
-                Calc.SetToN((MultiC)Common.nList[vI], tI);
+                Calc.SetToN(Common.nList[vI], tI);
                 Common.nList[tI].S = false;
                 XPCalLst.RLnN(tI);
             }
@@ -3749,7 +3749,7 @@ namespace MyNamespace
         }
 
         public static void RLnLN (int zI) {
-            XCCalLst.LnLN((MultiC)Common.nList[zI], true, zI);
+            XCCalLst.LnLN(Common.nList[zI], true, zI);
         }
 
 
@@ -3758,7 +3758,7 @@ namespace MyNamespace
         }
 
         public static void RLnN (int zI) {
-            XCCalLst.LnN((MultiC)Common.nList[zI], zI);
+            XCCalLst.LnN(Common.nList[zI], zI);
         }
 
 
@@ -3782,7 +3782,7 @@ namespace MyNamespace
         }
 
         public static void RLogN (int zI) {
-            XCCalLst.LogN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.LogN(Common.nList[zI] , zI);
         }
 
 
@@ -3841,7 +3841,7 @@ namespace MyNamespace
 
         public static void RSinHN (int zI) {
 
-            XCCalLst.SinHN((MultiC)Common.nList[zI], zI);
+            XCCalLst.SinHN(Common.nList[zI], zI);
         }
 
         // Integral of from 0 to x(dt/(ln t))  http://en.wikipedia.org/wiki/Logarithmic_integral_function
@@ -3904,15 +3904,15 @@ namespace MyNamespace
             Common.InitNAdd(1, "EiN-t1I", out rI);
 
             XCCalLst.LnN(zR, rI);
-            XCCalLst.RSubN((MultiC)Common.nList[rI], tI);
+            XCCalLst.RSubN(Common.nList[rI], tI);
             XCCalLst.RDivN(MultiCD.cTwo, tI);
             XCCalLst.LnN(z, rI);  // w
-            XCCalLst.RSubN((MultiC)Common.nList[tI], rI);               // w - .5 * (ln x - ln 1/x)
+            XCCalLst.RSubN(Common.nList[tI], rI);               // w - .5 * (ln x - ln 1/x)
             XCCalLst.E1N(z, tI);            // w - .5 * (ln x - ln 1/x) + E1(-x)
-            XCCalLst.RAddN((MultiC)Common.nList[tI], rI);
+            XCCalLst.RAddN(Common.nList[tI], rI);
             MultiCD.ChSCN(rI);
 
-            Calc.SetToN((MultiC)Common.nList[rI], zI);
+            Calc.SetToN(Common.nList[rI], zI);
             Common.LDelete(rI);
             Common.LDelete(tI);
             MultiCD.DoneC(zR);
@@ -3958,13 +3958,13 @@ namespace MyNamespace
 
                     SubN(MultiCD.cOne, x, t1I);               // 1 - x
                     LnN(x, t2I);                                    // ln x
-                    LnN((MultiC)Common.nList[t1I], zI);             // ln(1 - x)
-                    PolylogN(MultiCD.cTwo, (MultiC)Common.nList[t1I], t1I);   // Li2(1 - x)
-                    RMulN((MultiC)Common.nList[zI], t2I);      // ln x * ln(1 - x)
-                    SqN((MultiC)Common.nList[piI], zI);              // pi^2/6
+                    LnN(Common.nList[t1I], zI);             // ln(1 - x)
+                    PolylogN(MultiCD.cTwo, Common.nList[t1I], t1I);   // Li2(1 - x)
+                    RMulN(Common.nList[zI], t2I);      // ln x * ln(1 - x)
+                    SqN(Common.nList[piI], zI);              // pi^2/6
                     RDivN(MultiCD.cSix, zI);
-                    RSubN((MultiC)Common.nList[t1I], zI);               // pi^2/6 - dilog(1-x)
-                    RSubN((MultiC)Common.nList[t2I], zI);
+                    RSubN(Common.nList[t1I], zI);               // pi^2/6 - dilog(1-x)
+                    RSubN(Common.nList[t2I], zI);
 
                     Common.LDelete(t2I);
                     Common.LDelete(t1I);
@@ -4018,12 +4018,12 @@ namespace MyNamespace
                 int tI;
                 Common.InitNAdd(1, "PolylogN-tI", out tI);
                 SubN(MultiCD.cOne, dT, zI);
-                PolylogN(MultiCD.cTwo, (MultiC)Common.nList[zI], zI);
+                PolylogN(MultiCD.cTwo, Common.nList[zI], zI);
                 LnN(dT, tI);
                 RSqN(tI);
                 RMulN(MultiCD.cHalf, tI);
-                RAddN((MultiC)Common.nList[tI], zI);
-                MultiCD.ChSC((MultiC)Common.nList[zI]);
+                RAddN(Common.nList[tI], zI);
+                MultiCD.ChSC(Common.nList[zI]);
                 Common.LDelete(tI);
                 MultiCD.DoneC(dT);
 
@@ -4107,7 +4107,7 @@ namespace MyNamespace
 
         public static void RCosHN (int zI) {
 
-            XCCalLst.CosHN((MultiC)Common.nList[zI], zI);
+            XCCalLst.CosHN(Common.nList[zI], zI);
         }
 
         /// <summary>
@@ -4140,7 +4140,7 @@ namespace MyNamespace
             }
             else {
                 Common.InitNAdd(1, "TanHN-t2I", out vI);
-                XCCalLst.RAddN((MultiC)Common.nList[tI], tI);
+                XCCalLst.RAddN(Common.nList[tI], tI);
                 XPCalLst.CosHN(Common.nList[tI], t2I);
                 XPCalLst.CosN(Common.nList[tI].I, vI);
                 XPCalLst.RAddN(Common.nList[t2I], vI);
@@ -4164,7 +4164,7 @@ namespace MyNamespace
 
         public static void RTanHN (int zI) {
 
-            XCCalLst.TanHN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.TanHN(Common.nList[zI] , zI);
         }
 
         /// <summary>
@@ -4196,7 +4196,7 @@ namespace MyNamespace
 
         public static void RASinHN (int zI) {
 
-            XCCalLst.ASinHN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.ASinHN(Common.nList[zI] , zI);
         }
 
         /// <summary>
@@ -4235,7 +4235,7 @@ namespace MyNamespace
 
 
         public static void RACosHN (int zI) {
-            XCCalLst.ACosHN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.ACosHN(Common.nList[zI] , zI);
         }
 
         /// <summary>
@@ -4255,7 +4255,7 @@ namespace MyNamespace
             int fMC = Calc.fMC;
             int mMx = MultiID.mMax;
             XPCalLst.Expand();
-            XCCalLst.ATanN(MultiCD.cOne/(MultiC)Common.nList[zI] , zI);
+            XCCalLst.ATanN(MultiCD.cOne/Common.nList[zI] , zI);
             MultiFD.expanded = expan;
             Calc.fMC = fMC;
             MultiID.mMax = mMx;
@@ -4277,7 +4277,7 @@ namespace MyNamespace
             int fMC = Calc.fMC;
             int mMx = MultiID.mMax;
             XPCalLst.Expand();
-            XCCalLst.ATanHN(MultiCD.cOne/(MultiC)Common.nList[zI] , zI);
+            XCCalLst.ATanHN(MultiCD.cOne/Common.nList[zI] , zI);
             MultiFD.expanded = expan;
             Calc.fMC = fMC;
             MultiID.mMax = mMx;
@@ -4298,7 +4298,7 @@ namespace MyNamespace
             int fMC = Calc.fMC;
             int mMx = MultiID.mMax;
             XPCalLst.Expand();
-            XCCalLst.ASinN(MultiCD.cOne/(MultiC)Common.nList[zI] , zI);
+            XCCalLst.ASinN(MultiCD.cOne/Common.nList[zI] , zI);
             MultiFD.expanded = expan;
             Calc.fMC = fMC;
             MultiID.mMax = mMx;
@@ -4317,7 +4317,7 @@ namespace MyNamespace
             int fMC = Calc.fMC;
             int mMx = MultiID.mMax;
             XPCalLst.Expand();
-            XCCalLst.ASinHN(MultiCD.cOne/(MultiC)Common.nList[zI] , zI);
+            XCCalLst.ASinHN(MultiCD.cOne/Common.nList[zI] , zI);
             MultiFD.expanded = expan;
             Calc.fMC = fMC;
             MultiID.mMax = mMx;
@@ -4337,7 +4337,7 @@ namespace MyNamespace
             int fMC = Calc.fMC;
             int mMx = MultiID.mMax;
             XPCalLst.Expand();
-            XCCalLst.ACosN(MultiCD.cOne/(MultiC)Common.nList[zI] , zI);
+            XCCalLst.ACosN(MultiCD.cOne/Common.nList[zI] , zI);
             MultiFD.expanded = expan;
             Calc.fMC = fMC;
             MultiID.mMax = mMx;
@@ -4359,7 +4359,7 @@ namespace MyNamespace
             int fMC = Calc.fMC;
             int mMx = MultiID.mMax;
             XPCalLst.Expand();
-            XCCalLst.ACosHN(MultiCD.cOne/(MultiC)Common.nList[zI] , zI);
+            XCCalLst.ACosHN(MultiCD.cOne/Common.nList[zI] , zI);
             MultiFD.expanded = expan;
             Calc.fMC = fMC;
             MultiID.mMax = mMx;
@@ -4526,7 +4526,7 @@ namespace MyNamespace
 
         public static void RATanHN (int zI) {
 
-            XCCalLst.ATanHN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.ATanHN(Common.nList[zI] , zI);
         }
 
 
@@ -4549,7 +4549,7 @@ namespace MyNamespace
         }
 
         public static void RCeilingN (int zI) {
-            XCCalLst.CeilingN((MultiC)Common.nList[zI], zI);
+            XCCalLst.CeilingN(Common.nList[zI], zI);
         }
 
         public static void FloorN (MultiC x, int zI) {
@@ -4564,7 +4564,7 @@ namespace MyNamespace
         }
 
         public static void RFloorN (int zI) {
-            XCCalLst.FloorN((MultiC)Common.nList[zI], zI);
+            XCCalLst.FloorN(Common.nList[zI], zI);
         }
 
         public static void RoundN (MultiC x, int zI) {
@@ -4579,7 +4579,7 @@ namespace MyNamespace
         }
 
         public static void RRoundN (int zI) {
-            XCCalLst.RoundN((MultiC)Common.nList[zI], zI);
+            XCCalLst.RoundN(Common.nList[zI], zI);
         }
 
         public static void IntN (MultiC x, int zI) {
@@ -4594,7 +4594,7 @@ namespace MyNamespace
         }
 
         public static void RIntN (int zI) {
-            XCCalLst.IntN((MultiC)Common.nList[zI], zI);
+            XCCalLst.IntN(Common.nList[zI], zI);
         }
 
         public static void FracN (MultiC x, int zI) {
@@ -4609,7 +4609,7 @@ namespace MyNamespace
         }
 
         public static void RFracN (int zI) {
-            XCCalLst.FracN((MultiC)Common.nList[zI], zI);
+            XCCalLst.FracN(Common.nList[zI], zI);
         }
 
         /// <summary>
@@ -4617,13 +4617,13 @@ namespace MyNamespace
         /// </summary>
         public static void LopN (MultiC x, int zI) {
 
-            MultiCD.LopC(x, (MultiC)Common.nList[zI]);
+            MultiCD.LopC(x, Common.nList[zI]);
             Calc.NormN(zI);
         }
 
         public static void RLopN (int zI) {
 
-            MultiCD.RLopC((MultiC)Common.nList[zI]);
+            MultiCD.RLopC(Common.nList[zI]);
             Calc.NormN(zI);
         }
 
@@ -4637,7 +4637,7 @@ namespace MyNamespace
             XPCalLst.Expand();
             int piI = XPCalLst.GetPiPtr();
             XCCalLst.Mul1N(x, 180, zI);
-            XCCalLst.RDivNF((MultiC)Common.nList[piI] , zI);
+            XCCalLst.RDivNF(Common.nList[piI] , zI);
             MultiFD.expanded = expan;
             Calc.fMC = fMC;
             MultiID.mMax = mMx;
@@ -4645,7 +4645,7 @@ namespace MyNamespace
         }
 
         public static void RToDegN (int zI) {
-            XCCalLst.ToDegN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.ToDegN(Common.nList[zI] , zI);
         }
 
         public static void ToRadN (MultiC x, int zI) {
@@ -4654,7 +4654,7 @@ namespace MyNamespace
             int mMx = MultiID.mMax;
             XPCalLst.Expand();
             int piI = XPCalLst.GetPiPtr();
-            XCCalLst.MulNF(x, (MultiC)Common.nList[piI], zI);
+            XCCalLst.MulNF(x, Common.nList[piI], zI);
             XCCalLst.RDiv1N(180, zI);
             MultiFD.expanded = expan;
             Calc.fMC = fMC;
@@ -4663,7 +4663,7 @@ namespace MyNamespace
         }
 
         public static void RToRadN (int zI) {
-            XCCalLst.ToRadN((MultiC)Common.nList[zI] , zI);
+            XCCalLst.ToRadN(Common.nList[zI] , zI);
         }
 
         /// <summary>
@@ -4715,7 +4715,7 @@ namespace MyNamespace
         }
 
         public static void NormS(int zI) {
-            XCCalLst.NormC((MultiC)Common.nList[zI], MultiCD.cZero, MultiCD.cOne, zI);
+            XCCalLst.NormC(Common.nList[zI], MultiCD.cZero, MultiCD.cOne, zI);
         }
 
         /// <summary>
@@ -4760,7 +4760,7 @@ namespace MyNamespace
             }
             else if (a == 0) {
                 XCCalLst.DivN(c, b, t7I);
-                MultiCD.ChSC((MultiC)Common.nList[t7I]);
+                MultiCD.ChSC(Common.nList[t7I]);
                 Calc.SetToII(t7I, t8I);
             }
             else {
@@ -4892,7 +4892,7 @@ namespace MyNamespace
                 }
                 else
                 {
-                    MultiID.WriteSI(outB, outF, (MultiSI)z2, ref tot, width, false);
+                    MultiID.WriteSI(outB, outF, z2, ref tot, width, false);
                     nB4n = MultiID.nOutSI;
                 }
               
@@ -5044,12 +5044,12 @@ namespace MyNamespace
 
             // Try using N and V.I. infor to get an approximte location
 
-            iLen = z2.V[(int)z2.N - 1].ToString().Length;
+            iLen = z2.V[z2.N - 1].ToString().Length;
             // Initial exponent estimate: the decimal digit count of z divided by log10(base),
             // rounded down. The two loops below fix any off-by-one.
             decimal dLoc = (decimal.Floor((((decimal)z2.C + (decimal)z2.N - 1) * MultiID.muDMax + iLen) / (decimal)(Math.Log10(MultiID.baseO))));
             MultiCD.SetToDeC(dLoc, Common.nList[vI]);
-            MultiCD.SetTo1C(MultiID.baseO, (MultiC)Common.nList[tI]);
+            MultiCD.SetTo1C(MultiID.baseO, Common.nList[tI]);
             bool powErr = false;
             if (dLoc < 0) {
                 Common.nList[vI].S = false;
@@ -5083,7 +5083,7 @@ namespace MyNamespace
                     MultiCD.SetTo1C(1 - drD, bInt);
                     XCCalLst.RPowN(bInt, tI);
                     XCCalLst.RDiv1N(2, tI);
-                    MultiCD.RAddC((MultiC)Common.nList[tI], z2);
+                    MultiCD.RAddC(Common.nList[tI], z2);
                  }
                 MultiCD.IntC(z2, bInt);
                 MultiCD.Get1C(out Z0, bInt);
@@ -5165,7 +5165,7 @@ namespace MyNamespace
                 MultiID.WriteT(outB, outF, sLe + " (" + str + "Base " + MultiID.baseO + ")", ref tot, width);
 
                 if (outF == null) {
-                    ll = z.V[(int)z.N - 1].ToString().Length;
+                    ll = z.V[z.N - 1].ToString().Length;
                     sI = (MultiID.baseM + z.V[0]).ToString();
                     while (sI[sI.Length - 1] == '0') {                    
                         sI = sI.Remove(sI.Length-1, 1);

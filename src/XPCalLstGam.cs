@@ -77,7 +77,7 @@ namespace MyNamespace
                 lg &= lg + MultiFD.fHalf * (MultiF)Common.nList[tI];
 
                 // Adds B(i) / (i (i-1) ys^(i-1)) for i = 2, 4, ... until a term no longer counts.
-                Common.GenBernI((int)Math.Min(n, Calc.limBern));
+                Common.GenBernI(Math.Min(n, Calc.limBern));
                 MultiF i = new MultiF(1), last = new MultiF(Calc.fMC);
                 MultiF ysk = new MultiF(Calc.fMC), ys2 = new MultiF(Calc.fMC);
                 ysk &= ys;
@@ -165,7 +165,7 @@ namespace MyNamespace
             ps &= (MultiF)Common.nList[tI] - MultiFD.fHalf / ys;
 
             // Subtracts B(i) / (i ys^i) for i = 2, 4, ... until a term no longer counts.
-            Common.GenBernI((int)Math.Min(n, Calc.limBern));
+            Common.GenBernI(Math.Min(n, Calc.limBern));
             MultiF i = new MultiF(1);
             MultiF ysk = new MultiF(Calc.fMC), ys2 = new MultiF(Calc.fMC);
             ys2 &= ys * ys;
