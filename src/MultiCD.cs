@@ -218,7 +218,7 @@ namespace MyNamespace
         
         public static void RAdd1C(int d1, MultiC z)
 		{
-			MultiF t = new MultiF(2);
+			MultiF t = new MultiF(MultiID.sdInInt);
 
 			MultiFD.SetTo1F(d1, t); MultiFD.RAddF(t, z);
 			
@@ -227,7 +227,7 @@ namespace MyNamespace
 		
 		public static void RSub1C(int d1, MultiC z)
 		{   //Really add 1 for d1 = -1
-			MultiF t = new MultiF(2);
+			MultiF t = new MultiF(MultiID.sdInInt);
 
 			MultiFD.SetTo1F(d1, t); MultiFD.RSubF(t, z);
 			
@@ -521,7 +521,7 @@ namespace MyNamespace
 		
 		public static void RDiv1C(int d1, MultiC z)
 		{
-			MultiF t = new MultiF(2);
+			MultiF t = new MultiF(MultiID.sdInInt);
 			
 			MultiFD.SetTo1F(d1, t); RDivCF(t, z);
 			

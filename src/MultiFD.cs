@@ -165,9 +165,9 @@ namespace MyNamespace
 		public static void SetToExF(long ex, MultiF z)
 		{
 			ulong a = ex < 0 ? (ulong)(-(ex + 1)) + 1 : (ulong)ex;
-			int[] r = new int[3];
-			for (int i = 0; i < 3; i++) { r[i] = (int)(a % (ulong)MultiID.baseM); a /= (ulong)MultiID.baseM; }
-			PutF(r, 0, 3, 0, ex < 0, z.V.Length, z);
+			int[] r = new int[MultiID.sdInLong];
+			for (int i = 0; i < MultiID.sdInLong; i++) { r[i] = (int)(a % (ulong)MultiID.baseM); a /= (ulong)MultiID.baseM; }
+			PutF(r, 0, MultiID.sdInLong, 0, ex < 0, z.V.Length, z);
 		}
 
 		public static void SetToDbF(double db, MultiF z)

@@ -79,7 +79,7 @@ namespace MyNamespace
         /// Two words are enough for a single int, so this does not allocate at working precision.
         /// </summary>
         public static void SetTo1N (int d1, int zI) {
-            MultiF z = new MultiF(2);
+            MultiF z = new MultiF(MultiID.sdInInt);
             MultiFD.SetTo1F(d1, z);
             Calc.SetToN(z, zI);
             MultiFD.DoneF(z);
@@ -100,7 +100,7 @@ namespace MyNamespace
         /// routines.
         /// </summary>
         public static void RAdd1N (int d1, int zI) {
-            MultiF z = new MultiF(2);
+            MultiF z = new MultiF(MultiID.sdInInt);
             MultiFD.SetTo1F(d1, z);
             XPCalLst.RAddN(z, zI);
             MultiFD.DoneF(z);
@@ -213,7 +213,7 @@ namespace MyNamespace
         /// multiplier.
         /// </summary>
         public static void RMul1N (int d1, int zI) {
-            MultiC z = new MultiC(2, 1);
+            MultiC z = new MultiC(MultiID.sdInInt, 1);
             MultiFD.SetTo1F(d1, z);
             RMulN(z, zI);
             MultiFD.DoneF(z);
@@ -398,7 +398,7 @@ namespace MyNamespace
         }
 
         public static void RDiv1N (int d1, int zI) {
-            MultiF z = new MultiF(2);
+            MultiF z = new MultiF(MultiID.sdInInt);
             MultiFD.SetTo1F(d1, z);
             RDivNF(z, zI);
             MultiFD.DoneF(z);
@@ -1355,12 +1355,12 @@ namespace MyNamespace
             // summed.
             int n = (int)(1.3 * dMax) + 5;
 
-            MultiF twoN = new MultiF(2);         // F type copy of n
+            MultiF twoN = new MultiF(MultiID.sdInInt);         // F type copy of n
             twoN &= n;
 
             MultiC asum, two;
             asum = new MultiC(Calc.fMC);
-            two = new MultiC(2, 1);
+            two = new MultiC(MultiID.sdInInt, 1);
 
             int tI;
             bool neg = false;
@@ -1370,8 +1370,8 @@ namespace MyNamespace
 
             MultiF denom = new MultiF(Calc.fMC); denom &= 1;
             MultiF fac1 = new MultiF(Calc.fMC); fac1 &= 1;
-            MultiF kMin1 = new MultiF(2); kMin1 &= n;
-            MultiF kPls1 = new MultiF(2); kPls1 &= 1;
+            MultiF kMin1 = new MultiF(MultiID.sdInInt); kMin1 &= n;
+            MultiF kPls1 = new MultiF(MultiID.sdInInt); kPls1 &= 1;
             MultiC bTerm1 = new MultiC(Calc.fMC);
             // Terms k = 2n down to n+1 are weighted by fac1, the running partial sum of binomial
             // coefficients C(n, j). The weighted sum is divided by 2^n below.
@@ -2536,7 +2536,7 @@ namespace MyNamespace
         //////////////////////////////////////////////////////////
 
         public static void FibN (MultiC x, int zI) {
-            if (x.I == (MultiF)MultiCD.cZero) {
+            if (x.I == MultiFD.fZero) {
                 XPCalLst.FibN(x, zI);
                 MultiFD.ClearF(Common.nList[zI].I);
             }
@@ -3232,7 +3232,7 @@ namespace MyNamespace
                 // Integer y up to limFac + 1 (2001) uses the product loop. This call also sets
                 // limFac, and the setting is visible to the real routines.
                 XPCalLst.limFac = 2000;
-                lim &= (int)XPCalLst.limFac + 1;
+                lim &= XPCalLst.limFac + 1;
                 if (MultiFD.ZTestF(y.I) && (MultiF)y <= lim) {
                     MultiFD.DoneF(lim);
                     XCCalLst.BinoN(xm, y, zI);

@@ -15,7 +15,7 @@ namespace MyNamespace
         /// True when 2^-x is below the expanded precision: every function of the family is 1 there.
         /// </summary>
         static bool OneF (MultiF x) {
-            MultiF lim = new MultiF(2);
+            MultiF lim = new MultiF(MultiID.sdInInt);
             lim &= (Calc.fMC + MultiFD.fGuard) * MultiID.muDMax * 4;
             return x > lim;
         }
@@ -25,7 +25,7 @@ namespace MyNamespace
         /// alternating sum of n terms; entry tI is scratch.
         /// </summary>
         internal static void CvzDF (int n, MultiF d, int tI) {
-            MultiF nF = new MultiF(2);
+            MultiF nF = new MultiF(MultiID.sdInInt);
             nF &= n;
             d &= 8;
             MultiFD.RSqRtF(d);
@@ -275,7 +275,7 @@ namespace MyNamespace
                 // every further factor is 1.
                 int loopMax = 1000;
                 int prLarge = 100000;
-                MultiF pF = new MultiF(2);
+                MultiF pF = new MultiF(MultiID.sdInInt);
                 result &= 1;
                 bool done = false;
                 new NPrimes();
