@@ -836,11 +836,11 @@ namespace MyNamespace
             i.V[0] = 2;
             iD = new MultiF(1);
             iD.V[0] = 1;
-            MultiC xRIntPk, xPRINt2;
+            MultiC xRIntPk, xRIntP2;
             xRIntPk = new MultiC(Calc.fMC);
             xRIntPk &= xRInt;
-            xPRINt2 = new MultiC(Calc.fMC);
-            MultiCD.MulC(xRInt, xRInt, xPRINt2);
+            xRIntP2 = new MultiC(Calc.fMC);
+            MultiCD.MulC(xRInt, xRInt, xRIntP2);
 
             int mn;
             
@@ -868,7 +868,7 @@ namespace MyNamespace
                 }
                 else {
                     MultiCD.SetToC(drTot, zp1m2_1d2);
-                    MultiCD.MulC(xRIntPk, xPRINt2, xRIntPk);
+                    MultiCD.MulC(xRIntPk, xRIntP2, xRIntPk);
                     MultiFD.AddF(i, MultiFD.fTwo, i);
                     MultiFD.AddF(iD, MultiFD.fTwo, iD);
                 }
@@ -897,20 +897,20 @@ namespace MyNamespace
             MultiFD.DoneF(drTot);
             XCCalLst.RDivN(denom, tI);
             MultiCD.DoneC(denom);
-            MultiCD.DoneC(xPRINt2);
+            MultiCD.DoneC(xRIntP2);
             MultiCD.DoneC(xRIntPk);
             MultiFD.DoneF(iD);
             MultiFD.DoneF(i);
             // Reflection for Re(x) < -5: tI holds Gamma(1 - x) and becomes pi / (sin(pi x) *
             // Gamma(1 - x)).
             if (inConv) {
-                int temp;
-                Common.InitNAdd(1, "GamN-t2I", out temp);
-                XCCalLst.MulN(x, Common.nList[piI], temp);
-                XCCalLst.RSinN(temp);
-                XCCalLst.RMulN(Common.nList[temp], tI);
+                int t2I;
+                Common.InitNAdd(1, "GamN-t2I", out t2I);
+                XCCalLst.MulN(x, Common.nList[piI], t2I);
+                XCCalLst.RSinN(t2I);
+                XCCalLst.RMulN(Common.nList[t2I], tI);
                 XCCalLst.DivN(Common.nList[piI], Common.nList[tI], tI);
-                Common.LDelete(temp);
+                Common.LDelete(t2I);
             }
             Calc.SetToN(Common.nList[tI], zI);
             Common.LDelete(tI);
@@ -1122,7 +1122,7 @@ namespace MyNamespace
                 Calc.NormNM(z);
                 return;
             }
-            int M;
+            int tI;
             // Working copy of x at its own size. The prime loop raises p to this copy.
             MultiC sX = new MultiC(x.N, x.I.N);   // copy of x, as it might get changed
             MultiCD.SetToC(x, sX);
@@ -1130,12 +1130,12 @@ namespace MyNamespace
 
             MultiF maxUse = new MultiF(1);
             maxUse &= 100;
-            Common.InitNAdd(1, "BetaL-tI", out M);
+            Common.InitNAdd(1, "BetaL-tI", out tI);
             if ((MultiF)x <= maxUse && (MultiF)x >= -maxUse) {
                 MultiID.WriteLn("BetaL: |X.r| <= 100, using Beta(X)");
-                XCCalLst.BetaN(x, M);
-                Calc.SetToNM(Common.nList[M], z);
-                Common.LDelete(M);
+                XCCalLst.BetaN(x, tI);
+                Calc.SetToNM(Common.nList[tI], z);
+                Common.LDelete(tI);
                 Calc.NormNM(z);
                 return;
             }
@@ -1157,25 +1157,25 @@ namespace MyNamespace
                 MultiCD.SetToC(betaY, result);
                 MultiCD.DoneC(betaY);
                 if (!MultiID.muAbort && !MultiID.muErr) {
-                    Calc.SetToN(y, M);
+                    Calc.SetToN(y, tI);
                     // y mod 4 times 90, with degree mode forced on, gives sin(pi y / 2). Reducing
                     // mod 4 first keeps the degree argument small.
-                    XPCalLst.Mod(y, MultiFD.fFour, Common.nList[M]);
+                    XPCalLst.Mod(y, MultiFD.fFour, Common.nList[tI]);
                     bool degM = Calc.degMode;
                     Calc.degMode = true;
-                    XCCalLst.RMul1N(90, M);
-                    XCCalLst.RSinN(M);
-                    MultiCD.MulC(Common.nList[M], result, result);
+                    XCCalLst.RMul1N(90, tI);
+                    XCCalLst.RSinN(tI);
+                    MultiCD.MulC(Common.nList[tI], result, result);
                     Calc.degMode = degM;
                     int piPtr = XPCalLst.GetPiPtr();
                     MultiC dbl = new MultiC(Calc.fMC, Calc.fMC);
                     MultiCD.DivC(MultiCD.cTwo, Common.nList[piPtr], dbl);
-                    XCCalLst.PowN(dbl, y, M);
-                    MultiCD.MulC(Common.nList[M], result, result);
-                    XCCalLst.GamN(y, M);
-                    MultiCD.MulC(Common.nList[M], result, result);
+                    XCCalLst.PowN(dbl, y, tI);
+                    MultiCD.MulC(Common.nList[tI], result, result);
+                    XCCalLst.GamN(y, tI);
+                    MultiCD.MulC(Common.nList[tI], result, result);
                 }
-                Common.LDelete(M);
+                Common.LDelete(tI);
                 Calc.SetToNM(result, z);
                 MultiFD.expanded = expan;
                 Calc.fMC = fMC;
@@ -1184,14 +1184,14 @@ namespace MyNamespace
                 return;
             }
 
-            int la, kp;           // main loop counters
+            int t2I, kp;           // entry for p^x +- 1, prime loop counter
             double p;
-            Common.InitNAdd(1, "BetaL-t2I", out la);
+            Common.InitNAdd(1, "BetaL-t2I", out t2I);
             // Up to 105000 primes are generated per batch, searching below 5500000. The outer loop
             // requests more when the product has not settled.
             int loopMax = 105000;
             int prLarge = 5500000;
-            MultiC x2yTerm = new MultiC(2);
+            MultiC pC = new MultiC(2);
             MultiC betaSum = new MultiC(Calc.fMC, Calc.fMC);
             MultiC xM1o4 = new MultiC(Calc.fMC, Calc.fMC);
             betaSum &= MultiCD.cOne;
@@ -1216,27 +1216,27 @@ namespace MyNamespace
 
                     // Each factor is p^s / (p^s - 1) for p ≡ 1 (mod 4) and p^s / (p^s + 1) for p ≡
                     // 3 (mod 4). p = 2 is skipped because only odd primes take part.
-                    x2yTerm &= p;                          // faster repeated value
-                    XCCalLst.PowN(x2yTerm, sX, M);
+                    pC &= p;                          // faster repeated value
+                    XCCalLst.PowN(pC, sX, tI);
                     long nVal;
                     Math.DivRem((long)p, 4, out nVal);
                     if (nVal==1) {
-                        XCCalLst.SubN(Common.nList[M], MultiCD.cOne, la);
+                        XCCalLst.SubN(Common.nList[tI], MultiCD.cOne, t2I);
                     }
                     else {
-                        XCCalLst.AddN(Common.nList[M], MultiCD.cOne, la);
+                        XCCalLst.AddN(Common.nList[tI], MultiCD.cOne, t2I);
                     }
 
                     // Once p^s ± 1 equals p^s at working precision, every further factor is 1 and
                     // the product is complete.
-                    if (MultiCD.CompCC(Common.nList[M], Common.nList[la]) == 0) {
+                    if (MultiCD.CompCC(Common.nList[tI], Common.nList[t2I]) == 0) {
                         done = true;
                         break;
                     }
 
-                    XCCalLst.DivN(Common.nList[M], Common.nList[la], M);
+                    XCCalLst.DivN(Common.nList[tI], Common.nList[t2I], tI);
 
-                    MultiCD.MulC(Common.nList[M], xM1o4, xM1o4);                  // running product
+                    MultiCD.MulC(Common.nList[tI], xM1o4, xM1o4);                  // running product
                     if (MultiID.muAbort || MultiID.muErr) {
                         break;
                     }
@@ -1261,8 +1261,8 @@ namespace MyNamespace
                     new NPrimes(0, 0);          // Remove NPrimes memory
                     Calc.SetToNM(MultiCD.cZero, z);
                     MultiID.statReq3 = false;
-                    Common.LDelete(la);
-                    Common.LDelete(M);
+                    Common.LDelete(t2I);
+                    Common.LDelete(tI);
                     MultiFD.expanded = expan;
                     Calc.fMC = fMC;
                     MultiID.mMax = mMx;
@@ -1277,8 +1277,8 @@ namespace MyNamespace
                 }
             }
 
-            Common.LDelete(la);
-            Common.LDelete(M);
+            Common.LDelete(t2I);
+            Common.LDelete(tI);
 
             // The prime tables are released in the normal path as well; NPrimes(0, 0) frees them.
             new NPrimes(0, 0);          // Remove NPrimes memory
@@ -1355,12 +1355,12 @@ namespace MyNamespace
             // summed.
             int n = (int)(1.3 * dMax) + 5;
 
-            MultiF twoN = new MultiF(MultiID.sdInInt);         // F type copy of n
-            twoN &= n;
+            MultiF nF = new MultiF(MultiID.sdInInt);         // F type copy of n
+            nF &= n;
 
-            MultiC asum, two;
+            MultiC asum, kC;
             asum = new MultiC(Calc.fMC);
-            two = new MultiC(MultiID.sdInInt, 1);
+            kC = new MultiC(MultiID.sdInInt, 1);
 
             int tI;
             bool neg = false;
@@ -1368,10 +1368,10 @@ namespace MyNamespace
             MultiCD.ChSC(xp);
 
 
-            MultiF denom = new MultiF(Calc.fMC); denom &= 1;
+            MultiF binom = new MultiF(Calc.fMC); binom &= 1;
             MultiF fac1 = new MultiF(Calc.fMC); fac1 &= 1;
-            MultiF kMin1 = new MultiF(MultiID.sdInInt); kMin1 &= n;
-            MultiF kPls1 = new MultiF(MultiID.sdInInt); kPls1 &= 1;
+            MultiF nMinJ = new MultiF(MultiID.sdInInt); nMinJ &= n;
+            MultiF jPls1 = new MultiF(MultiID.sdInInt); jPls1 &= 1;
             MultiC bTerm1 = new MultiC(Calc.fMC);
             // Terms k = 2n down to n+1 are weighted by fac1, the running partial sum of binomial
             // coefficients C(n, j). The weighted sum is divided by 2^n below.
@@ -1386,8 +1386,8 @@ namespace MyNamespace
                     MultiID.WritenDone("EtaN:");
                 }
                 neg = !neg;
-                MultiCD.SetTo1C(k, two);
-                XCCalLst.PowN(two, xp, tI);
+                MultiCD.SetTo1C(k, kC);
+                XCCalLst.PowN(kC, xp, tI);
                 MultiCD.MulCF(Common.nList[tI], fac1, bTerm1);
                 if (neg) {
                     MultiCD.RSubC(bTerm1, asum);
@@ -1395,19 +1395,19 @@ namespace MyNamespace
                 else {
                     MultiCD.RAddC(bTerm1, asum);
                 }
-                // Advances denom from C(n, j) to C(n, j+1) via * (n - j) / (j + 1), then adds it
+                // Advances binom from C(n, j) to C(n, j+1) via * (n - j) / (j + 1), then adds it
                 // into fac1.
-                MultiFD.MulF(denom, kMin1, denom);
-                MultiFD.DivF(denom, kPls1, denom);
-                MultiFD.AddF(fac1, denom, fac1);
-                MultiFD.SubF(kMin1, MultiFD.fOne, kMin1);
-                MultiFD.AddF(kPls1, MultiFD.fOne, kPls1);
+                MultiFD.MulF(binom, nMinJ, binom);
+                MultiFD.DivF(binom, jPls1, binom);
+                MultiFD.AddF(fac1, binom, fac1);
+                MultiFD.SubF(nMinJ, MultiFD.fOne, nMinJ);
+                MultiFD.AddF(jPls1, MultiFD.fOne, jPls1);
             }
             MultiCD.DoneC(bTerm1);
 
             int tpI;
             Common.InitNAdd(1, "EtaN-tpI", out tpI);
-            XPCalLst.PowN(MultiFD.fTwo, twoN, tpI);
+            XPCalLst.PowN(MultiFD.fTwo, nF, tpI);
             MultiFD.ClearF(Common.nList[tpI].I);
             MultiCD.DivC(asum, Common.nList[tpI], asum);
             Common.LDelete(tpI);
@@ -1425,8 +1425,8 @@ namespace MyNamespace
                     MultiID.WritenDone("EtaN:");
                 }
                 neg = !neg;
-                MultiFD.SetTo1F(k, two);
-                XCCalLst.PowN(two, xp, tI);
+                MultiFD.SetTo1F(k, kC);
+                XCCalLst.PowN(kC, xp, tI);
                 if (neg) {
                     MultiCD.RSubC(Common.nList[tI], asum);
                 }
@@ -1434,10 +1434,10 @@ namespace MyNamespace
                     MultiCD.RAddC(Common.nList[tI], asum);
                 }
             }
-            MultiFD.DoneF(kPls1);
-            MultiFD.DoneF(kMin1);
+            MultiFD.DoneF(jPls1);
+            MultiFD.DoneF(nMinJ);
             MultiFD.DoneF(fac1);
-            MultiCD.DoneC(two);
+            MultiCD.DoneC(kC);
 
             // Reflection relates eta(x) to eta(1 - x) through sin(pi x/2), (2 pi)^(1-x) and
             // Gamma(1 - x), with factors of 1 - 2^(…) converting between eta and zeta.
@@ -1466,7 +1466,7 @@ namespace MyNamespace
             }
             Calc.SetToN(asum, zI);
             Common.LDelete(tI);
-            MultiFD.DoneF(twoN);
+            MultiFD.DoneF(nF);
             MultiCD.DoneC(xp);
 
             Calc.degMode = degM;
@@ -1617,11 +1617,11 @@ namespace MyNamespace
             MultiCD.AddC(recip, Common.nList[tI], recip);
             MultiF i = new MultiF(1);     // working variable for B#(i)
             i.V[0] = 2;
-            MultiC xRIntPk, xPRINt2;
+            MultiC xRIntPk, xRIntP2;
             xRIntPk = new MultiC(Calc.fMC);
-            xPRINt2 = new MultiC(Calc.fMC);
-            MultiCD.MulC(xRInt, xRInt, xPRINt2);
-            xRIntPk &= xPRINt2;
+            xRIntP2 = new MultiC(Calc.fMC);
+            MultiCD.MulC(xRInt, xRInt, xRIntP2);
+            xRIntPk &= xRIntP2;
 
             int mn, k;
             mn = Math.Min(n, Calc.limBern);
@@ -1651,7 +1651,7 @@ namespace MyNamespace
                 }
                 else {
                     MultiCD.SetToC(drTot, recip);
-                    MultiCD.MulC(xRIntPk, xPRINt2, xRIntPk);
+                    MultiCD.MulC(xRIntPk, xRIntP2, xRIntPk);
                     MultiFD.AddF(i, MultiFD.fTwo, i);
                 }
             } while (!drDone && !MultiID.muAbort && !MultiID.muErr);
@@ -1679,7 +1679,7 @@ namespace MyNamespace
 
             MultiCD.DoneC(drTot);
             MultiCD.DoneC(denom);
-            MultiCD.DoneC(xPRINt2);
+            MultiCD.DoneC(xRIntP2);
             MultiCD.DoneC(xRIntPk);
             MultiFD.DoneF(i);
             // Reflection is skipped after an abort or error, because the partial value is cleared
@@ -1935,9 +1935,9 @@ namespace MyNamespace
         /// is FMB.
         /// </summary>
         public static void SetFMBN (int zI) {
-            int Exr;
-            Common.LFindAdd("FMB", out Exr);
-            if (Exr != zI) Calc.SetToII(zI, Exr);
+            int fI;
+            Common.LFindAdd("FMB", out fI);
+            if (fI != zI) Calc.SetToII(zI, fI);
         }
 
         /// <summary>
@@ -1945,9 +1945,9 @@ namespace MyNamespace
         /// place.
         /// </summary>
         public static void ModFMBN (MultiF x, int zI)  {
-            int iE;
-            if (Common.FMBIok(zI, out iE)) {
-                if (!XCCalLst.ZTestNC(iE)) XCCalLst.RModN(Common.nList[iE] , zI);
+            int fI;
+            if (Common.FMBIok(zI, out fI)) {
+                if (!XCCalLst.ZTestNC(fI)) XCCalLst.RModN(Common.nList[fI] , zI);
             }
         }
 
@@ -2016,8 +2016,8 @@ namespace MyNamespace
         }
 
         public static void SinN (MultiC x, int zI) {
-            int xInt;
-            XCCalLst.SinQuadN(x, out xInt, zI);
+            int qu;
+            XCCalLst.SinQuadN(x, out qu, zI);
             return;
         }
 
@@ -2204,19 +2204,19 @@ namespace MyNamespace
                 XPCalLst.SqN(x.I, vI);
                 XPCalLst.RAddN(Common.nList[tI], vI);
                 XPCalLst.SubN(MultiFD.fOne, Common.nList[vI], vI);
-                // When 1 - |z|^2 is negative, the plain atan lands in the wrong branch. t3 records
-                // whether to add or subtract pi, following the sign of the real part.
-                int t3 = 0;
-                if (x.S == false && Common.nList[vI].S == true) t3 = 1;
-                if (x.S == true && Common.nList[vI].S == true) t3 = -1;
+                // When 1 - |z|^2 is negative, the plain atan lands in the wrong branch. piSign
+                // records whether to add or subtract pi, following the sign of the real part.
+                int piSign = 0;
+                if (x.S == false && Common.nList[vI].S == true) piSign = 1;
+                if (x.S == true && Common.nList[vI].S == true) piSign = -1;
                 XPCalLst.DivN(x, Common.nList[vI], vI);
                 XPCalLst.RAddN(Common.nList[vI], vI);
                 XPCalLst.ATanN(Common.nList[vI], t3I);
-                if (t3 == 1) {
+                if (piSign == 1) {
                     piI = XPCalLst.GetPiPtr();
                     XPCalLst.RAddN(Common.nList[piI], t3I);
                 }
-                if (t3 == -1) {
+                if (piSign == -1) {
                     piI = XPCalLst.GetPiPtr();
                     XPCalLst.RSubN(Common.nList[piI], t3I);
                 }
@@ -3306,10 +3306,10 @@ namespace MyNamespace
         /// </summary>
         public static bool AlmostEqual (MultiC a, MultiC b) {
             int chk = Calc.fMC / 2;
-            MultiC tMC1 = new MultiC();
-            Calc.SetToNM(a - b, tMC1);
-            if (MultiFD.ZTestF(tMC1) == true || a.N + a.C - tMC1.N - tMC1.C >= Calc.fMC - chk) {
-              if (MultiFD.ZTestF(tMC1.I) == true || a.I.N + a.I.C - tMC1.I.N - tMC1.I.C >= Calc.fMC - chk) {
+            MultiC diff = new MultiC();
+            Calc.SetToNM(a - b, diff);
+            if (MultiFD.ZTestF(diff) == true || a.N + a.C - diff.N - diff.C >= Calc.fMC - chk) {
+              if (MultiFD.ZTestF(diff.I) == true || a.I.N + a.I.C - diff.I.N - diff.I.C >= Calc.fMC - chk) {
                 return true;
               }
             }
@@ -3646,11 +3646,11 @@ namespace MyNamespace
             Common.InitNAdd(1, "ExpLN-tI", out t2I);
             Common.InitNAdd(1, "ExpLN-t2I", out t3I);
             XPCalLst.ExpN(x, tI);
-            MultiF hLim = new MultiF(fMC);
-            hLim &= (MultiF)Common.nList[piI];
+            MultiF piLow = new MultiF(fMC);
+            piLow &= (MultiF)Common.nList[piI];
             // When b equals pi at either precision, cos = -1 and sin = 0 are set exactly, so e^(i
             // pi) has no residual imaginary noise.
-            if (x.I ==  (MultiF)Common.nList[piI] || x.I == hLim) {
+            if (x.I ==  (MultiF)Common.nList[piI] || x.I == piLow) {
                 MultiFD.SetToFS(MultiFD.fMOne, Common.nList[t2I]);
                 MultiFD.SetToFS(MultiFD.fZero, Common.nList[t3I]);
             }
@@ -3658,7 +3658,7 @@ namespace MyNamespace
                 XPCalLst.CosN(x.I, t2I);
                 XPCalLst.SinN(x.I, t3I);
             }
-            MultiFD.DoneF(hLim);
+            MultiFD.DoneF(piLow);
             XPCalLst.RMulN(Common.nList[tI], t2I);
             XPCalLst.RMulN(Common.nList[tI], t3I);
 
@@ -3772,8 +3772,8 @@ namespace MyNamespace
             XPCalLst.Expand();
             XCCalLst.LnN(x, zI);
             if (!MultiID.muErr) {
-                int piI = XPCalLst.GetLn10Ptr();
-                XCCalLst.RDivNF(Common.nList[piI], zI);
+                int ln10I = XPCalLst.GetLn10Ptr();
+                XCCalLst.RDivNF(Common.nList[ln10I], zI);
             }
             MultiFD.expanded = expan;
             Calc.fMC = fMC;
@@ -4727,9 +4727,9 @@ namespace MyNamespace
             int mMx = MultiID.mMax;
             XPCalLst.Expand();
 
-            int t7I, t8I;
-            Common.LFindAdd("X1", out t7I);
-            Common.LFindAdd("X2", out t8I);
+            int x1I, x2I;
+            Common.LFindAdd("X1", out x1I);
+            Common.LFindAdd("X2", out x2I);
 
             MultiC dM = new MultiC(Calc.fMC);
             dM &= b*b - 4*a*c;
@@ -4742,26 +4742,26 @@ namespace MyNamespace
                     // X2 is the conjugate of X1.
                     dM.S = false;               // -dM
                     MultiFD.RSqRtF(dM);       // sqrt(-dM)
-                    XPCalLst.DivN(b, -2*a, t7I);  // -b/2a
-                    XPCalLst.DivN(dM, 2*a, t8I);   // sqrt(4ac - b^2)/2a
+                    XPCalLst.DivN(b, -2*a, x1I);  // -b/2a
+                    XPCalLst.DivN(dM, 2*a, x2I);   // sqrt(4ac - b^2)/2a
 
-                    XPCalLst.SetToNM((MultiF)Common.nList[t8I], Common.nList[t7I].I);
-                    Calc.SetToII(t7I, t8I);
-                    Common.nList[t8I].I.S = !Common.nList[t8I].I.S;
+                    XPCalLst.SetToNM((MultiF)Common.nList[x2I], Common.nList[x1I].I);
+                    Calc.SetToII(x1I, x2I);
+                    Common.nList[x2I].I.S = !Common.nList[x2I].I.S;
                 }
             }
             else if (a == 0 && b == 0) {
                 MultiID.MuWriteErr("QuadR: No solutions");
 
             }
-            else if (t7I == zI || t8I == zI || t7I == Common.iTop || t8I == Common.iTop)
+            else if (x1I == zI || x2I == zI || x1I == Common.iTop || x2I == Common.iTop)
             {
                 MultiID.MuWriteErr("QuadR: Cannot set X1 or X2");
             }
             else if (a == 0) {
-                XCCalLst.DivN(c, b, t7I);
-                MultiCD.ChSC(Common.nList[t7I]);
-                Calc.SetToII(t7I, t8I);
+                XCCalLst.DivN(c, b, x1I);
+                MultiCD.ChSC(Common.nList[x1I]);
+                Calc.SetToII(x1I, x2I);
             }
             else {
                 MultiCD.RSqRtC(dM);       // sqrt(b^2 - 4 * a * c)
@@ -4772,8 +4772,8 @@ namespace MyNamespace
 
                 // b + sqrt(D) = 0 can only happen when b = 0 and c = 0, so both roots are 0.
                 if (dM == 0) {
-                    Calc.SetToN(MultiCD.cZero, t7I);
-                    Calc.SetToN(MultiCD.cZero, t8I);
+                    Calc.SetToN(MultiCD.cZero, x1I);
+                    Calc.SetToN(MultiCD.cZero, x2I);
                 }
                 
                 else {
@@ -4787,17 +4787,17 @@ namespace MyNamespace
                     XCCalLst.QuadNewton(a, b, c, t1, "X1");
                     MultiCD.DivC(c, dM, t2);
                     XCCalLst.QuadNewton(a, b, c, t2, "X2");
-                    Calc.SetToN(t1, t7I);
-                    Calc.SetToN(t2, t8I);
+                    Calc.SetToN(t1, x1I);
+                    Calc.SetToN(t2, x2I);
                 }
             }
             MultiFD.expanded = expan;
             Calc.fMC = fMC;
             MultiID.mMax = mMx;
 
-            Calc.NormN(t7I);
-            Calc.NormN(t8I);
-            Calc.SetToII(t8I, zI); 
+            Calc.NormN(x1I);
+            Calc.NormN(x2I);
+            Calc.SetToII(x2I, zI); 
 
         }
 

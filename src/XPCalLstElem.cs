@@ -717,14 +717,14 @@ namespace MyNamespace
         /// sqrt(D)) / 2, X1 = q / a, X2 = c / q; a = 0 gives the linear root in both.
         /// </summary>
         public static void QuadRoot (MultiF a, MultiF b, MultiF c, int zI) {
-            int t7I, t8I;
-            Common.LFindAdd("X1", out t7I);
-            Common.LFindAdd("X2", out t8I);
+            int x1I, x2I;
+            Common.LFindAdd("X1", out x1I);
+            Common.LFindAdd("X2", out x2I);
             if (MultiFD.ZTestF(a) && MultiFD.ZTestF(b)) {
                 MultiID.MuWriteErr("QuadR: No solutions");
                 return;
             }
-            if (t7I == zI || t8I == zI || t7I == Common.iTop || t8I == Common.iTop) {
+            if (x1I == zI || x2I == zI || x1I == Common.iTop || x2I == Common.iTop) {
                 MultiID.MuWriteErr("QuadR: Cannot set X1 or X2");
                 return;
             }
@@ -732,8 +732,8 @@ namespace MyNamespace
             if (MultiFD.ZTestF(a)) {
                 MultiFD.DivF(c, b, q);
                 MultiFD.ChSF(q);
-                Calc.SetToN(q, t7I);
-                Calc.SetToN(q, t8I);
+                Calc.SetToN(q, x1I);
+                Calc.SetToN(q, x2I);
                 return;
             }
             MultiFD.MulF(a, c, t);
@@ -745,14 +745,14 @@ namespace MyNamespace
             MultiFD.AddF(b, t, q);
             MultiFD.Div1F(q, -2, q);
             if (MultiFD.ZTestF(q)) {
-                Calc.ClearN(t7I);
-                Calc.ClearN(t8I);
+                Calc.ClearN(x1I);
+                Calc.ClearN(x2I);
                 return;
             }
             MultiFD.DivF(q, a, t);
-            Calc.SetToN(t, t7I);
+            Calc.SetToN(t, x1I);
             MultiFD.DivF(c, q, t);
-            Calc.SetToN(t, t8I);
+            Calc.SetToN(t, x2I);
         }
 
         /// <summary>

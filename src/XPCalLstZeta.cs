@@ -232,15 +232,15 @@ namespace MyNamespace
         /// (mod 4); below -100, the reflection on y = 1 - x as in BetaN.
         /// </summary>
         public static void BetaL (MultiF x, MultiC z) {
-            int M;
+            int tI;
             MultiF maxUse = new MultiF(1);
             maxUse &= 100;
-            Common.InitNAdd(1, "BetaL-tI", out M);
+            Common.InitNAdd(1, "BetaL-tI", out tI);
             if (x <= maxUse && x >= -maxUse) {
                 MultiID.WriteLn("BetaL: |X.r| <= 100, using Beta(X)");
-                XPCalLst.BetaN(x, M);
-                MultiFD.SetToFS(Common.nList[M], z);
-                Common.LDelete(M);
+                XPCalLst.BetaN(x, tI);
+                MultiFD.SetToFS(Common.nList[tI], z);
+                Common.LDelete(tI);
                 return;
             }
             bool expan = MultiFD.expanded;
@@ -254,23 +254,23 @@ namespace MyNamespace
             if (sX.S) {
                 MultiF y = new MultiF(Calc.fMC);
                 y &= 1 - sX;
-                SinHalfPiN(y, M);
-                MultiFD.SetToF(Common.nList[M], result);
+                SinHalfPiN(y, tI);
+                MultiFD.SetToF(Common.nList[tI], result);
                 if (!MultiFD.ZTestF(result)) {
                     MultiC betaY = new MultiC(Calc.fMC);
                     XPCalLst.BetaL(y, betaY);
                     MultiFD.MulF(result, betaY, result);
-                    XPCalLst.GamN(y, M);
-                    MultiFD.MulF(result, Common.nList[M], result);
+                    XPCalLst.GamN(y, tI);
+                    MultiFD.MulF(result, Common.nList[tI], result);
                     MultiF t = new MultiF(Calc.fMC);
                     MultiFD.DivF(MultiFD.fTwo, Common.nList[XPCalLst.GetPiPtr()], t);
-                    XPCalLst.PowN(t, y, M);
-                    MultiFD.MulF(result, Common.nList[M], result);
+                    XPCalLst.PowN(t, y, tI);
+                    MultiFD.MulF(result, Common.nList[tI], result);
                 }
             }
             else {
-                int la;
-                Common.InitNAdd(1, "BetaL-t2I", out la);
+                int t2I;
+                Common.InitNAdd(1, "BetaL-t2I", out t2I);
                 // Primes come loopMax at a time; once p^x +- 1 equals p^x at working precision,
                 // every further factor is 1.
                 int loopMax = 1000;
@@ -286,19 +286,19 @@ namespace MyNamespace
                         long p = (long)NPrimes.iP[kp];
                         if (p == 2) continue;
                         pF &= p;
-                        XPCalLst.PowN(pF, sX, M);
+                        XPCalLst.PowN(pF, sX, tI);
                         if (p % 4 == 1) {
-                            XPCalLst.SubN(Common.nList[M], MultiFD.fOne, la);
+                            XPCalLst.SubN(Common.nList[tI], MultiFD.fOne, t2I);
                         }
                         else {
-                            XPCalLst.AddN(Common.nList[M], MultiFD.fOne, la);
+                            XPCalLst.AddN(Common.nList[tI], MultiFD.fOne, t2I);
                         }
-                        if (MultiFD.CompFF(Common.nList[M], Common.nList[la]) == 0) {
+                        if (MultiFD.CompFF(Common.nList[tI], Common.nList[t2I]) == 0) {
                             done = true;
                             break;
                         }
-                        XPCalLst.RDivN(Common.nList[la], M);
-                        MultiFD.MulF(result, Common.nList[M], result);
+                        XPCalLst.RDivN(Common.nList[t2I], tI);
+                        MultiFD.MulF(result, Common.nList[tI], result);
                         if (MultiID.muAbort || MultiID.muErr) {
                             break;
                         }
@@ -309,9 +309,9 @@ namespace MyNamespace
                     }
                 }
                 new NPrimes(0, 0);          // Remove NPrimes memory
-                Common.LDelete(la);
+                Common.LDelete(t2I);
             }
-            Common.LDelete(M);
+            Common.LDelete(tI);
             if (MultiID.muAbort || MultiID.muErr) {
                 MultiFD.ClearF(result);
             }
