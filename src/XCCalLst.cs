@@ -945,11 +945,8 @@ namespace MyNamespace
             bool degM = Calc.degMode;
             Calc.degMode = false;
             MultiC z;
-            MultiF xDHal = new MultiF(1);
-            xDHal &= MultiFD.fHalf;
             // Real part below 1/2 switches to the reflection on z = 1 - x.
-            bool inConv = (MultiF)x < xDHal;
-            MultiFD.DoneF(xDHal);
+            bool inConv = (MultiF)x < MultiFD.fHalf;
             if (inConv) {
                 z = new MultiC(Calc.fMC);
                 z &= 1 - x;
@@ -970,13 +967,9 @@ namespace MyNamespace
             double dMax = Calc.fMC*MultiID.muDMax;
             int ll = (int)(dMax/300*dMax + 5);
             if (ll < 300) ll = 300;
-            MultiF a = new MultiF(1);
-            a &= ll;
             
             int np1m4 = 4 * ll + 1;
             MultiC i = new MultiC(1);
-            MultiF np1m4F = new MultiF(1);
-            np1m4F &= np1m4;
             a1dm &= 0;
             MultiID.ADiag("BetaN: n = " + ll);
             // z is negated so that PowN(i, z) gives i^(-z). It is negated back after the sum.
@@ -1074,9 +1067,7 @@ namespace MyNamespace
             MultiCD.DoneC(powb);
             MultiCD.DoneC(powt);
             MultiCD.DoneC(tc1);
-            MultiFD.DoneF(np1m4F);
             MultiCD.DoneC(i);
-            MultiFD.DoneF(a);
 
             a1dm += 1;
             // Reflection: the result is multiplied by sin(pi z/2), (2/pi)^z and Gamma(z), with z =
@@ -3893,8 +3884,7 @@ namespace MyNamespace
             z &= x;
             MultiCD.ChSC(z);
 
-            MultiC zR = new MultiC(Calc.fMC);
-            zR = MultiCD.cOne / x;
+            MultiC zR = MultiCD.cOne / x;
 
             int tI;
             Common.InitNAdd(1, "EiN-tI", out tI);
