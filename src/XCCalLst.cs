@@ -189,7 +189,7 @@ namespace MyNamespace
         /// Scales each part of x by the real y separately. The two calls must stay in this order,
         /// because each writes a different half of the slot.
         /// </summary>
-        public static void MulN (MultiC x, MultiF y, int zI) { // does not call nNorm
+        public static void MulN (MultiC x, MultiF y, int zI) { // does not call NormN
 
             XCCalLst.MulNFF(x, y, zI);
             XCCalLst.MulNFI(x.I, y, zI);
@@ -1104,7 +1104,7 @@ namespace MyNamespace
             Calc.NormN(zI);
         }
 
-        // Either x or y can have an imaginary part
+        // x can have an imaginary part
         public static void BetaL (MultiC x, MultiC z) {
 
             if (MultiFD.ZTestF(x.I)) {
@@ -3242,7 +3242,7 @@ namespace MyNamespace
             MultiC sub, temp;
             sub = new MultiC(Calc.fMC);
 
-            sub &= xm - y;                          //  a - b
+            sub &= xm - y;                          //  x - y
 
             // When x - y is a negative integer, Gamma(x - y + 1) has a pole and the coefficient is
             // 0.
@@ -3253,7 +3253,7 @@ namespace MyNamespace
             else {
                 // Otherwise Gamma(x+1) / (Gamma(x-y+1) * Gamma(y+1)).
                 sub &= sub + 1;
-                xm &= xm + 1;                       // a + 1
+                xm &= xm + 1;                       // x + 1
 
                 int t0I, t1I;
                 Common.InitNAdd(1, "BinoGN-tI", out t0I);
@@ -3270,7 +3270,7 @@ namespace MyNamespace
                 XCCalLst.GamN(sub, t1I);
                 temp = new MultiC(Calc.fMC);
                 temp &= Common.nList[t0I]/Common.nList[t1I];
-                sub &= y + 1;   // b + 1
+                sub &= y + 1;   // y + 1
                 XCCalLst.GamN(sub, t1I);
 
                 temp /= Common.nList[t1I];
@@ -5011,7 +5011,7 @@ namespace MyNamespace
             // On screen only the leading words needed for maxDis digits are kept, which speeds up
             // the base conversion. At least 2 words always remain.
             int iEnd = (int)Math.Round( Math.Max((double)Calc.fMC - (dbl + 12) / 7, MultiFD.fTn));
-            iEnd = Math.Min(iEnd, Calc.fMC-2);               // don't let it be larger than fMC
+            iEnd = Math.Min(iEnd, Calc.fMC-2);               // don't let it be larger than fMC-2
  
             
             if ((iEnd > 0) && outF == null)

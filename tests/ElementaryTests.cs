@@ -8,7 +8,7 @@ using Xunit;
 namespace MultiCalc.Tests
 {
     /// <summary>
-    /// Issue 3: the real elementary functions, called through XCCalLst on list entries as a
+    /// The real elementary functions, called through XCCalLst on list entries as a
     /// caller would. Reference values from mpmath, compared to 30 significant digits.
     /// </summary>
     public class ElementaryTests : Calculator

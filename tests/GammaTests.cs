@@ -50,7 +50,7 @@ namespace MultiCalc.Tests
 
 
         [Fact]
-        public void GammaJob()
+        public void Gamma()
         {
             int z = Z("0");
             XCCalLst.GamN(A("5"), z);
@@ -70,7 +70,7 @@ namespace MultiCalc.Tests
         }
 
         [Fact]
-        public void PsiJob()
+        public void Psi()
         {
             int z = Z("0");
             XCCalLst.PsiN(A("1"), z);
@@ -84,7 +84,7 @@ namespace MultiCalc.Tests
         }
 
         [Fact]
-        public void FactorialJob()
+        public void Factorial()
         {
             int z = Z("20");
             XCCalLst.RFacN(z);
@@ -120,7 +120,7 @@ namespace MultiCalc.Tests
         }
 
         [Fact]
-        public void BinomialJob()
+        public void Binomial()
         {
             int z = Z("0");
             XCCalLst.BinoGN(A("10"), B("3"), z);
@@ -144,7 +144,7 @@ namespace MultiCalc.Tests
         }
 
         [Fact]
-        public void IncompleteGammaJob()
+        public void IncompleteGamma()
         {
             int z = Z("0");
             XCCalLst.GamPN(A("2"), B("1"), z);
@@ -174,7 +174,7 @@ namespace MultiCalc.Tests
         }
 
         [Fact]
-        public void ErfJob()
+        public void Erf()
         {
             int z = Z("0");
             XCCalLst.ErfN(A("1"), z);
@@ -195,7 +195,7 @@ namespace MultiCalc.Tests
         }
 
         [Fact]
-        public void ExpIntegralJob()
+        public void ExpIntegral()
         {
             int z = Z("0");
             XCCalLst.EiN(A("1"), z);
@@ -349,7 +349,7 @@ namespace MultiCalc.Tests
         }
 
         /// <summary>
-        /// Products past limFac by gamma, a non-integer multifactorial, x !&gt;= FMB, and the
+        /// Products past limFac by gamma, a non-integer multifactorial, x! for x &gt;= FMB, and the
         /// domain errors.
         /// </summary>
         [Fact]

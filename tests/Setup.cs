@@ -26,7 +26,7 @@ namespace MultiCalc.Tests
         }
 
         /// <summary>
-        /// The named entry, set to the decimal text v (an "i" suffix part is the imaginary one).
+        /// The named entry, set to the decimal text re + im i; returns its index.
         /// </summary>
         public static int Set(string name, string re, string im = "0")
         {
