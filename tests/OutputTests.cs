@@ -107,7 +107,7 @@ namespace MultiCalc.Tests
                 "\n1001001100101100000001011010010.0001\n(31.4 Digits Base 2)",
                 "\n499602D2.1\n(Base 16)" };
             int[] bases = { 10, 2, 16 };
-            for (int k = 0; k < 3; k++)
+            for (int k = 0; k < bases.Length; k++)
             {
                 MultiID.baseO = bases[k];
                 Assert.Equal(box[k], ToBox(() => XCCalLst.WriteFixedB(MultiID.outS, null, L(r), 0, 0)));
